@@ -14,7 +14,7 @@ using System.Xml.Linq;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
 using System.Security.Cryptography;
-using Paravit;
+using Welbelix;
 using System.IO.Compression;
 using System.Security.Cryptography.X509Certificates;
 
@@ -2201,13 +2201,13 @@ namespace EvvaVia
             this.treeView1 = new System.Windows.Forms.TreeView();
             this.imageList_Folder = new System.Windows.Forms.ImageList(this.components);
             this.spContainer2 = new System.Windows.Forms.SplitContainer();
-            this.listView1 = new Paravit.FastObjectListView();
-            this.olvColumn7 = new Paravit.OLVColumn();
-            this.olvColumn1 = new Paravit.OLVColumn();
-            this.olvColumn2 = new Paravit.OLVColumn();
-            this.olvColumn3 = new Paravit.OLVColumn();
-            this.olvColumn4 = new Paravit.OLVColumn();
-            this.olvColumn5 = new Paravit.OLVColumn();
+            this.listView1 = new Welbelix.FastObjectListView();
+            this.olvColumn7 = new Welbelix.OLVColumn();
+            this.olvColumn1 = new Welbelix.OLVColumn();
+            this.olvColumn2 = new Welbelix.OLVColumn();
+            this.olvColumn3 = new Welbelix.OLVColumn();
+            this.olvColumn4 = new Welbelix.OLVColumn();
+            this.olvColumn5 = new Welbelix.OLVColumn();
             this.imageList_Messages = new System.Windows.Forms.ImageList(this.components);
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
@@ -2557,7 +2557,7 @@ namespace EvvaVia
             this.listView1.Location = new System.Drawing.Point(0, 0);
             this.listView1.Name = Strings.hefbG21ElZ(3126);
             this.listView1.RowHeight = 20;
-            this.listView1.SelectColumnsOnRightClickBehaviour = Paravit.ObjectListView.ColumnSelectBehaviour.Submenu;
+            this.listView1.SelectColumnsOnRightClickBehaviour = Welbelix.ObjectListView.ColumnSelectBehaviour.Submenu;
             this.listView1.ShowGroups = false;
             this.listView1.ShowImagesOnSubItems = true;
             this.listView1.Size = new System.Drawing.Size(644, 251);

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using MsgKit;
+
+namespace EvvaVia.Tests
+{
+    /// <summary>
+    /// Makes folders of .msg files with MsgKit: the input a user would open.
+    /// </summary>
+    public static class TestData
+    {
+        public static string NewFolder(string name)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "evvavia-tests", name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>
+        /// A mail from Alice to Bob with Carol in CC and the given files attached.
+        /// </summary>
+        public static string Mail(string folder, string fileName, string subject, params string[] attachments)
+        {
+            using (Email email = new Email(new Sender("alice@example.com", "Alice Sender"), subject))
+            {
+                email.Recipients.AddTo("bob@example.com", "Bob To");
+                email.Recipients.AddCc("carol@example.com", "Carol Cc");
+                email.BodyText = "Body of " + subject;
+                email.BodyHtml = "<html><body><p>Body of " + subject + "</p></body></html>";
+                email.SentOn = new DateTime(2026, 3, 4, 10, 30, 0, DateTimeKind.Utc);
+                foreach (string attachment in attachments)
+                {
+                    email.Attachments.Add(attachment);
+                }
+                return Save(email, folder, fileName);
+            }
+        }
+
+        public static string Contact(string folder, string fileName)
+        {
+            using (Contact contact = new Contact(new Sender("alice@example.com", "Alice Sender"), "Dana Contact"))
+            {
+                contact.GivenName = "Dana";
+                contact.SurName = "Contact";
+                contact.Title = "Engineer";
+                contact.DepartmentName = "Research";
+                contact.Email1 = new Address("dana@example.com", "Dana Contact");
+                contact.MobileTelephoneNumber = "+1 555 0100";
+                contact.Home.City = "Springfield";
+                contact.Home.Street = "1 Main Street";
+                contact.BodyText = "Met at the fair";
+                return Save(contact, folder, fileName);
+            }
+        }
+
+        public static string Appointment(string folder, string fileName)
+        {
+            using (Appointment appointment = new Appointment(new Sender("alice@example.com", "Alice Sender"), "Planning meeting"))
+            {
+                appointment.Location = "Room 7";
+                appointment.MeetingStart = new DateTime(2026, 5, 6, 9, 0, 0, DateTimeKind.Utc);
+                appointment.MeetingEnd = new DateTime(2026, 5, 6, 10, 0, 0, DateTimeKind.Utc);
+                appointment.BodyText = "Agenda: plans";
+                return Save(appointment, folder, fileName);
+            }
+        }
+
+        public static string Task(string folder, string fileName)
+        {
+            using (Task task = new Task(new Sender("alice@example.com", "Alice Sender"), "Write report"))
+            {
+                task.StartDate = new DateTime(2026, 7, 1, 0, 0, 0, DateTimeKind.Utc);
+                task.DueDate = new DateTime(2026, 7, 8, 0, 0, 0, DateTimeKind.Utc);
+                task.BodyText = "Quarterly numbers";
+                return Save(task, folder, fileName);
+            }
+        }
+
+        public static string TextFile(string folder, string fileName, string text)
+        {
+            string path = Path.Combine(folder, fileName);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        private static string Save(Email message, string folder, string fileName)
+        {
+            string path = Path.Combine(folder, fileName);
+            message.Save(path);
+            return path;
+        }
+    }
+}
