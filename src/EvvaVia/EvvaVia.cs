@@ -689,6 +689,7 @@ namespace EvvaVia
         {
             try
             {
+                folderList.Clear();
                 if (treeView1.InvokeRequired)
                 {
                     treeView1.Invoke((MethodInvoker)delegate
@@ -853,7 +854,7 @@ namespace EvvaVia
                     {
                         try
                         {
-                            string directoryName = directory.Substring(directory.LastIndexOf('\\') + 1, directory.Length - directory.LastIndexOf('\\') - 1);
+                            string directoryName = directory.Substring(directory.LastIndexOf(Path.DirectorySeparatorChar) + 1, directory.Length - directory.LastIndexOf(Path.DirectorySeparatorChar) - 1);
                             TreeNode childNode = new TreeNode(directoryName);
                             childNode.ImageIndex = 0;
                             childNode.StateImageIndex = 0;
@@ -939,7 +940,7 @@ namespace EvvaVia
                     {
                         try
                         {
-                            string directoryName = directory.Substring(directory.LastIndexOf('\\') + 1, directory.Length - directory.LastIndexOf('\\') - 1);
+                            string directoryName = directory.Substring(directory.LastIndexOf(Path.DirectorySeparatorChar) + 1, directory.Length - directory.LastIndexOf(Path.DirectorySeparatorChar) - 1);
                             TreeNode childNode = new TreeNode(directoryName);
                             childNode.ImageIndex = 0;
                             childNode.StateImageIndex = 0;
@@ -1660,6 +1661,8 @@ namespace EvvaVia
                                         MessageHeadercls.szDate = Date.ToString();
                                         MessageHeadercls.szFrom = From;
                                         MessageHeadercls.szSubject = Subject;
+                                        MessageHeadercls.szTO = To;
+                                        MessageHeadercls.szCC = CC;
 
                                         if (listView1.InvokeRequired)
                                         {
@@ -2463,6 +2466,7 @@ namespace EvvaVia
             this.treeView1.ImageList = this.imageList_Folder;
             this.treeView1.Location = new System.Drawing.Point(0, 0);
             this.treeView1.Name = Strings.hefbG21ElZ(31722);
+            this.treeView1.PathSeparator = System.IO.Path.DirectorySeparatorChar.ToString();
             this.treeView1.SelectedImageIndex = 0;
             this.treeView1.Size = new System.Drawing.Size(259, 585);
             this.treeView1.TabIndex = 0;

@@ -1,4 +1,6 @@
-using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 namespace EvvaVia
@@ -10,6 +12,7 @@ namespace EvvaVia
     {
         private readonly ImageList smallImageList;
         private readonly ImageList largeImageList;
+        private readonly Dictionary<string, int> extensionIndex = new Dictionary<string, int>();
 
         public IconListManager(ImageList smallImageList, ImageList largeImageList)
         {
@@ -17,9 +20,23 @@ namespace EvvaVia
             this.largeImageList = largeImageList;
         }
 
+        /// <summary>
+        /// Gives the index of the icon for the file's extension, adding the file's icon to both
+        /// lists the first time the extension is seen.
+        /// </summary>
         public int AddFileIcon(string filePath)
         {
-            throw new NotSupportedException("Issue B: attachment icons.");
+            string extension = Path.GetExtension(filePath).ToLowerInvariant();
+            int index;
+            if (!extensionIndex.TryGetValue(extension, out index))
+            {
+                Icon icon = Icon.ExtractAssociatedIcon(filePath);
+                smallImageList.Images.Add(icon);
+                largeImageList.Images.Add(icon);
+                index = smallImageList.Images.Count - 1;
+                extensionIndex.Add(extension, index);
+            }
+            return index;
         }
     }
 }

@@ -1,7 +1,10 @@
 // Stand-in for Aspose.Email's MapiMessage: reading hands on to MsgReader, writing .eml to MimeKit.
 using System;
 using System.Collections.Generic;
-using Aspose.Email.Calendar;
+using System.IO;
+using System.Linq;
+using MsgReader.Outlook;
+using MsgStorage = MsgReader.Outlook.Storage;
 
 namespace Aspose.Email.Mapi
 {
@@ -60,9 +63,42 @@ namespace Aspose.Email.Mapi
         public string BodyRtf { get; set; }
         public MapiAttachmentCollection Attachments { get; } = new MapiAttachmentCollection();
 
+        /// <summary>
+        /// The .msg file's bytes, which the storage file keeps and the item conversions read again.
+        /// </summary>
+        internal byte[] Content { get; private set; }
+
         public static MapiMessage FromFile(string fileName)
         {
-            throw new NotSupportedException("Issue B: reading .msg files.");
+            return FromContent(File.ReadAllBytes(fileName));
+        }
+
+        internal static MapiMessage FromContent(byte[] content)
+        {
+            MapiMessage message = new MapiMessage { Content = content };
+            using (MsgStorage.Message msg = new MsgStorage.Message(new MemoryStream(content), FileAccess.Read, false))
+            {
+                message.Subject = msg.Subject;
+                message.SenderName = msg.Sender?.DisplayName;
+                message.SenderEmailAddress = msg.Sender?.Email;
+                message.MessageClass = msg.GetMapiProperty("001A") as string;
+                message.DeliveryTime = (msg.ReceivedOn ?? msg.SentOn)?.LocalDateTime ?? DateTime.MinValue;
+                message.ClientSubmitTime = msg.SentOn?.LocalDateTime ?? DateTime.MinValue;
+                message.Body = msg.BodyText;
+                message.BodyHtml = msg.BodyHtml;
+                message.BodyRtf = msg.BodyRtf;
+                foreach (MsgStorage.Recipient recipient in msg.Recipients)
+                {
+                    MapiRecipientType type = recipient.Type == RecipientType.Cc ? MapiRecipientType.MAPI_CC
+                        : recipient.Type == RecipientType.Bcc ? MapiRecipientType.MAPI_BCC : MapiRecipientType.MAPI_TO;
+                    message.Recipients.Add(recipient.Email, recipient.DisplayName, type);
+                }
+                foreach (MsgStorage.Attachment attachment in msg.Attachments.OfType<MsgStorage.Attachment>())
+                {
+                    message.Attachments.Add(new MapiAttachment { FileName = attachment.FileName, BinaryData = attachment.Data });
+                }
+            }
+            return message;
         }
 
         public void Save(string fileName, SaveOptions options)
