@@ -1,6 +1,7 @@
 // Stand-in for Aspose.Email's contact, calendar and task items, filled from a .msg by MsgReader.
 using System;
 using Aspose.Email.Calendar;
+using MsgStorage = MsgReader.Outlook.Storage;
 
 namespace Aspose.Email.Mapi
 {
@@ -95,6 +96,70 @@ namespace Aspose.Email.Mapi
         public MapiContactTelephonePropertySet Telephones { get; } = new MapiContactTelephonePropertySet();
         public string Body { get; set; }
 
+        internal static MapiContact FromMsg(MsgStorage.Message msg)
+        {
+            MapiContact contact = new MapiContact { Body = msg.BodyText };
+            MsgStorage.Contact c = msg.Contact;
+            if (c == null)
+            {
+                return contact;
+            }
+            MapiContactNamePropertySet name = contact.NameInfo;
+            name.DisplayName = c.DisplayName;
+            name.GivenName = c.GivenName;
+            name.MiddleName = c.MiddleName;
+            name.Surname = c.SurName;
+            name.Initials = c.Initials;
+            MapiContactProfessionalPropertySet work = contact.ProfessionalInfo;
+            work.CompanyName = c.Company;
+            work.DepartmentName = c.Department;
+            work.Profession = c.Profession;
+            work.Title = c.Function;
+            work.Assistant = c.AssistantName;
+            contact.PersonalInfo.BusinessHomePage = c.BusinessHomePage;
+            contact.PersonalInfo.SpouseName = c.SpouseName;
+            SetAddress(contact.PhysicalAddresses.HomeAddress, c.HomeAddress, c.HomeAddressStreet, c.HomeAddressCity, c.HomeAddressState, c.HomeAddressPostalCode, c.HomeAddressCountry);
+            SetAddress(contact.PhysicalAddresses.WorkAddress, c.WorkAddress, c.BusinessAddressStreet, c.BusinessAddressCity, c.BusinessAddressState, c.BusinessAddressPostalCode, c.BusinessAddressCountry);
+            SetAddress(contact.PhysicalAddresses.OtherAddress, c.OtherAddress, c.OtherAddressStreet, c.OtherAddressCity, c.OtherAddressState, c.OtherAddressPostalCode, c.OtherAddressCountry);
+            MapiContactElectronicAddressPropertySet electronic = contact.ElectronicAddresses;
+            electronic.Email1.DisplayName = c.Email1DisplayName;
+            electronic.Email1.EmailAddress = c.Email1EmailAddress;
+            electronic.Email2.DisplayName = c.Email2DisplayName;
+            electronic.Email2.EmailAddress = c.Email2EmailAddress;
+            electronic.Email3.DisplayName = c.Email3DisplayName;
+            electronic.Email3.EmailAddress = c.Email3EmailAddress;
+            electronic.HomeFax.FaxNumber = c.HomeFaxNumber;
+            electronic.BusinessFax.FaxNumber = c.BusinessFaxNumber;
+            MapiContactTelephonePropertySet phones = contact.Telephones;
+            phones.AssistantTelephoneNumber = c.AssistantTelephoneNumber;
+            phones.Business2TelephoneNumber = c.BusinessTelephoneNumber2;
+            phones.BusinessTelephoneNumber = c.BusinessTelephoneNumber;
+            phones.CallbackTelephoneNumber = c.CallbackTelephoneNumber;
+            phones.CarTelephoneNumber = c.CarTelephoneNumber;
+            phones.CompanyMainTelephoneNumber = c.CompanyMainTelephoneNumber;
+            phones.Home2TelephoneNumber = c.HomeTelephoneNumber2;
+            phones.HomeTelephoneNumber = c.HomeTelephoneNumber;
+            phones.IsdnNumber = c.ISDNNumber;
+            phones.MobileTelephoneNumber = c.CellularTelephoneNumber;
+            phones.OtherTelephoneNumber = c.OtherTelephoneNumber;
+            phones.PagerTelephoneNumber = c.BeeperTelephoneNumber;
+            phones.PrimaryTelephoneNumber = c.PrimaryTelephoneNumber;
+            phones.RadioTelephoneNumber = c.RadioTelephoneNumber;
+            phones.TelexNumber = c.TelexNumber;
+            phones.TtyTddPhoneNumber = c.TextTelephone;
+            return contact;
+        }
+
+        private static void SetAddress(MapiContactPhysicalAddress target, string address, string street, string city, string state, string postalCode, string country)
+        {
+            target.Address = address;
+            target.Street = street;
+            target.City = city;
+            target.StateOrProvince = state;
+            target.PostalCode = postalCode;
+            target.Country = country;
+        }
+
         public void Save(string fileName, ContactSaveFormat format)
         {
             throw new NotSupportedException("Issue C: vCard files.");
@@ -108,7 +173,7 @@ namespace Aspose.Email.Mapi
         public string Body { get; set; }
         public DateTime StartDate { get; set; }
         public DateTime? EndDate { get; set; }
-        public MapiAttachmentCollection Attachments { get; } = new MapiAttachmentCollection();
+        public MapiAttachmentCollection Attachments { get; internal set; } = new MapiAttachmentCollection();
 
         public void Save(string fileName, AppointmentSaveFormat format)
         {
@@ -122,6 +187,6 @@ namespace Aspose.Email.Mapi
         public string Body { get; set; }
         public DateTime? StartDate { get; set; }
         public DateTime? DueDate { get; set; }
-        public MapiAttachmentCollection Attachments { get; } = new MapiAttachmentCollection();
+        public MapiAttachmentCollection Attachments { get; internal set; } = new MapiAttachmentCollection();
     }
 }

@@ -106,9 +106,30 @@ namespace Aspose.Email.Mapi
             throw new NotSupportedException("Issue C: writing .eml files.");
         }
 
+        /// <summary>
+        /// The contact, calendar or task item that the message class names, read from the .msg;
+        /// any other message is its own item.
+        /// </summary>
         public IMapiMessageItem ToMapiMessageItem()
         {
-            throw new NotSupportedException("Issue C: contact, calendar and task items.");
+            string messageClass = MessageClass ?? "";
+            bool contact = messageClass.StartsWith("IPM.Contact"), calendar = messageClass.StartsWith("IPM.Appointment"), task = messageClass.StartsWith("IPM.Task");
+            if (!contact && !calendar && !task)
+            {
+                return this;
+            }
+            using (MsgStorage.Message msg = new MsgStorage.Message(new MemoryStream(Content), FileAccess.Read, false))
+            {
+                if (contact)
+                {
+                    return MapiContact.FromMsg(msg);
+                }
+                if (calendar)
+                {
+                    return new MapiCalendar { Subject = Subject, Body = Body, Location = msg.Appointment?.Location, StartDate = msg.Appointment?.Start?.LocalDateTime ?? DateTime.MinValue, EndDate = msg.Appointment?.End?.LocalDateTime, Attachments = Attachments };
+                }
+                return new MapiTask { Subject = Subject, Body = Body, StartDate = msg.Task?.StartDate?.LocalDateTime, DueDate = msg.Task?.DueDate?.LocalDateTime, Attachments = Attachments };
+            }
         }
     }
 }

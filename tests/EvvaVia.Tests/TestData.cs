@@ -5,7 +5,8 @@ using MsgKit;
 namespace EvvaVia.Tests
 {
     /// <summary>
-    /// Makes folders of .msg files with MsgKit: the input a user would open.
+    /// Makes folders of .msg files with MsgKit: the input a user would open. MsgKit declares Save
+    /// anew in each item class, so each one is saved through its own type.
     /// </summary>
     public static class TestData
     {
@@ -21,59 +22,62 @@ namespace EvvaVia.Tests
         /// </summary>
         public static string Mail(string folder, string fileName, string subject, params string[] attachments)
         {
-            using (Email email = new Email(new Sender("alice@example.com", "Alice Sender"), subject))
+            Email email = new Email(new Sender("alice@example.com", "Alice Sender"), subject);
+            email.Recipients.AddTo("bob@example.com", "Bob To");
+            email.Recipients.AddCc("carol@example.com", "Carol Cc");
+            email.BodyText = "Body of " + subject;
+            email.BodyHtml = "<html><body><p>Body of " + subject + "</p></body></html>";
+            email.SentOn = new DateTime(2026, 3, 4, 10, 30, 0, DateTimeKind.Utc);
+            foreach (string attachment in attachments)
             {
-                email.Recipients.AddTo("bob@example.com", "Bob To");
-                email.Recipients.AddCc("carol@example.com", "Carol Cc");
-                email.BodyText = "Body of " + subject;
-                email.BodyHtml = "<html><body><p>Body of " + subject + "</p></body></html>";
-                email.SentOn = new DateTime(2026, 3, 4, 10, 30, 0, DateTimeKind.Utc);
-                foreach (string attachment in attachments)
-                {
-                    email.Attachments.Add(attachment);
-                }
-                return Save(email, folder, fileName);
+                email.Attachments.Add(attachment);
             }
+            string path = Path.Combine(folder, fileName);
+            email.Save(path);
+            email.Dispose();
+            return path;
         }
 
         public static string Contact(string folder, string fileName)
         {
-            using (Contact contact = new Contact(new Sender("alice@example.com", "Alice Sender"), "Dana Contact"))
-            {
-                contact.GivenName = "Dana";
-                contact.SurName = "Contact";
-                contact.Title = "Engineer";
-                contact.DepartmentName = "Research";
-                contact.Email1 = new Address("dana@example.com", "Dana Contact");
-                contact.MobileTelephoneNumber = "+1 555 0100";
-                contact.Home.City = "Springfield";
-                contact.Home.Street = "1 Main Street";
-                contact.BodyText = "Met at the fair";
-                return Save(contact, folder, fileName);
-            }
+            Contact contact = new Contact(new Sender("alice@example.com", "Alice Sender"), "Dana Contact");
+            contact.GivenName = "Dana";
+            contact.SurName = "Contact";
+            contact.Title = "Engineer";
+            contact.DepartmentName = "Research";
+            contact.Email1 = new Address("dana@example.com", "Dana Contact");
+            contact.MobileTelephoneNumber = "+1 555 0100";
+            contact.Home = new ContactHome { City = "Springfield", Street = "1 Main Street" };
+            contact.BodyText = "Met at the fair";
+            string path = Path.Combine(folder, fileName);
+            contact.Save(path);
+            contact.Dispose();
+            return path;
         }
 
         public static string Appointment(string folder, string fileName)
         {
-            using (Appointment appointment = new Appointment(new Sender("alice@example.com", "Alice Sender"), "Planning meeting"))
-            {
-                appointment.Location = "Room 7";
-                appointment.MeetingStart = new DateTime(2026, 5, 6, 9, 0, 0, DateTimeKind.Utc);
-                appointment.MeetingEnd = new DateTime(2026, 5, 6, 10, 0, 0, DateTimeKind.Utc);
-                appointment.BodyText = "Agenda: plans";
-                return Save(appointment, folder, fileName);
-            }
+            Appointment appointment = new Appointment(new Sender("alice@example.com", "Alice Sender"), "Planning meeting");
+            appointment.Location = "Room 7";
+            appointment.MeetingStart = new DateTime(2026, 5, 6, 9, 0, 0, DateTimeKind.Utc);
+            appointment.MeetingEnd = new DateTime(2026, 5, 6, 10, 0, 0, DateTimeKind.Utc);
+            appointment.BodyText = "Agenda: plans";
+            string path = Path.Combine(folder, fileName);
+            appointment.Save(path);
+            appointment.Dispose();
+            return path;
         }
 
         public static string Task(string folder, string fileName)
         {
-            using (Task task = new Task(new Sender("alice@example.com", "Alice Sender"), "Write report"))
-            {
-                task.StartDate = new DateTime(2026, 7, 1, 0, 0, 0, DateTimeKind.Utc);
-                task.DueDate = new DateTime(2026, 7, 8, 0, 0, 0, DateTimeKind.Utc);
-                task.BodyText = "Quarterly numbers";
-                return Save(task, folder, fileName);
-            }
+            Task task = new Task(new Sender("alice@example.com", "Alice Sender"), "Write report");
+            task.StartDate = new DateTime(2026, 7, 1, 0, 0, 0, DateTimeKind.Utc);
+            task.DueDate = new DateTime(2026, 7, 8, 0, 0, 0, DateTimeKind.Utc);
+            task.BodyText = "Quarterly numbers";
+            string path = Path.Combine(folder, fileName);
+            task.Save(path);
+            task.Dispose();
+            return path;
         }
 
         public static string TextFile(string folder, string fileName, string text)
@@ -83,11 +87,5 @@ namespace EvvaVia.Tests
             return path;
         }
 
-        private static string Save(Email message, string folder, string fileName)
-        {
-            string path = Path.Combine(folder, fileName);
-            message.Save(path);
-            return path;
-        }
     }
 }
