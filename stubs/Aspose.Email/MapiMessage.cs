@@ -120,6 +120,8 @@ namespace Aspose.Email.Mapi
             }
             using (MsgStorage.Message msg = new MsgStorage.Message(new MemoryStream(Content), FileAccess.Read, false))
             {
+                // MsgReader fills its task part only once the message type has been read.
+                _ = msg.Type;
                 if (contact)
                 {
                     return MapiContact.FromMsg(msg);
