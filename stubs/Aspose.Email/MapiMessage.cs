@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using MimeKit;
 using MsgReader.Outlook;
 using MsgStorage = MsgReader.Outlook.Storage;
 
@@ -101,9 +102,36 @@ namespace Aspose.Email.Mapi
             return message;
         }
 
+        /// <summary>
+        /// Writes the message as MIME: sender, recipients, subject, date, the text and HTML bodies
+        /// (multipart/alternative when both are there) and the attachments.
+        /// </summary>
         public void Save(string fileName, SaveOptions options)
         {
-            throw new NotSupportedException("Issue C: writing .eml files.");
+            MimeMessage mime = new MimeMessage();
+            if (!string.IsNullOrEmpty(SenderEmailAddress))
+            {
+                mime.From.Add(new MailboxAddress(SenderName, SenderEmailAddress));
+            }
+            foreach (MapiRecipient recipient in Recipients)
+            {
+                InternetAddressList list = recipient.RecipientType == MapiRecipientType.MAPI_CC ? mime.Cc
+                    : recipient.RecipientType == MapiRecipientType.MAPI_BCC ? mime.Bcc : mime.To;
+                list.Add(new MailboxAddress(recipient.DisplayName, recipient.EmailAddress ?? ""));
+            }
+            mime.Subject = Subject ?? "";
+            DateTime date = ClientSubmitTime != DateTime.MinValue ? ClientSubmitTime : DeliveryTime;
+            if (date != DateTime.MinValue)
+            {
+                mime.Date = date;
+            }
+            BodyBuilder body = new BodyBuilder { TextBody = Body, HtmlBody = BodyHtml };
+            foreach (MapiAttachment attachment in Attachments)
+            {
+                body.Attachments.Add(attachment.FileName, attachment.BinaryData);
+            }
+            mime.Body = body.ToMessageBody();
+            mime.WriteTo(fileName);
         }
 
         public IMapiMessageItem ToMapiMessageItem()
