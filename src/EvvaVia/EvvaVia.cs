@@ -2261,6 +2261,7 @@ namespace EvvaVia
             // 
             this.mnuFileEx.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuFile1,
+            new System.Windows.Forms.ToolStripMenuItem("Export", null, this.toolStripButton3_Click),
             this.exitToolStripMenuItem});
             this.mnuFileEx.Name = Strings.hefbG21ElZ(30256);
             this.mnuFileEx.Size = new System.Drawing.Size(67, 20);

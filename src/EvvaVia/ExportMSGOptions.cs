@@ -838,8 +838,9 @@ namespace EvvaVia
                         }
                     }
                 }
-                // The "ICS" action writes one text file per folder, named after the tree node with
-                // a .csv extension. Each message is converted to EML and appended in full.
+                // The "ICS" action writes one text file per folder, named after the folder with a
+                // .csv extension (the root node's text is a full path, hence GetFileName). Each
+                // message is converted to EML and appended in full.
                 if (this.btnSaveAction == "ICS")
                 {
                     foreach (clsFolderList folder in this.FolderList)
@@ -888,7 +889,7 @@ namespace EvvaVia
 
                             try
                             {
-                                string filepath = foldername + "\\" + folder.TreeNode.Text + ".csv";
+                                string filepath = foldername + "\\" + Path.GetFileName(folder.TreeNode.Text) + ".csv";
 
                                 // One writer per folder, open for the whole loop. A failure before
                                 // Close leaves the file as far as it was written.

@@ -1,5 +1,10 @@
-// Stand-in for Aspose.Email's contact, calendar and task items, filled from a .msg by MsgReader.
+// Stand-in for Aspose.Email's contact, calendar and task items, filled from a .msg by MsgReader; the vCard and
+// iCalendar text is written here.
 using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
 using Aspose.Email.Calendar;
 using MsgStorage = MsgReader.Outlook.Storage;
 
@@ -160,9 +165,79 @@ namespace Aspose.Email.Mapi
             target.Country = country;
         }
 
+        /// <summary>
+        /// Writes the contact as vCard 3.0 text: names, company and title, e-mail addresses,
+        /// phones, postal addresses and notes.
+        /// </summary>
         public void Save(string fileName, ContactSaveFormat format)
         {
-            throw new NotSupportedException("Issue C: vCard files.");
+            StringBuilder card = new StringBuilder();
+            Line(card, "BEGIN:VCARD");
+            Line(card, "VERSION:3.0");
+            Line(card, "N:" + string.Join(";", Escape(NameInfo.Surname), Escape(NameInfo.GivenName), Escape(NameInfo.MiddleName), "", ""));
+            string fullName = NameInfo.DisplayName;
+            if (string.IsNullOrEmpty(fullName))
+            {
+                fullName = string.Join(" ", new[] { NameInfo.GivenName, NameInfo.MiddleName, NameInfo.Surname }.Where(n => !string.IsNullOrEmpty(n)));
+            }
+            Line(card, "FN:" + Escape(fullName));
+            Line(card, "ORG", Escape(ProfessionalInfo.CompanyName) + ";" + Escape(ProfessionalInfo.DepartmentName), ";");
+            Line(card, "TITLE", Escape(ProfessionalInfo.Title));
+            foreach (MapiContactElectronicAddress email in new[] { ElectronicAddresses.Email1, ElectronicAddresses.Email2, ElectronicAddresses.Email3 })
+            {
+                Line(card, "EMAIL;TYPE=INTERNET", Escape(email.EmailAddress));
+            }
+            Line(card, "TEL;TYPE=WORK,VOICE", Escape(Telephones.BusinessTelephoneNumber));
+            Line(card, "TEL;TYPE=WORK,VOICE", Escape(Telephones.Business2TelephoneNumber));
+            Line(card, "TEL;TYPE=HOME,VOICE", Escape(Telephones.HomeTelephoneNumber));
+            Line(card, "TEL;TYPE=HOME,VOICE", Escape(Telephones.Home2TelephoneNumber));
+            Line(card, "TEL;TYPE=CELL", Escape(Telephones.MobileTelephoneNumber));
+            Line(card, "TEL;TYPE=CAR", Escape(Telephones.CarTelephoneNumber));
+            Line(card, "TEL;TYPE=PAGER", Escape(Telephones.PagerTelephoneNumber));
+            Line(card, "TEL;TYPE=ISDN", Escape(Telephones.IsdnNumber));
+            Line(card, "TEL;TYPE=PREF", Escape(Telephones.PrimaryTelephoneNumber));
+            Line(card, "TEL;TYPE=VOICE", Escape(Telephones.OtherTelephoneNumber));
+            Line(card, "TEL;TYPE=WORK,FAX", Escape(ElectronicAddresses.BusinessFax.FaxNumber));
+            Line(card, "TEL;TYPE=HOME,FAX", Escape(ElectronicAddresses.HomeFax.FaxNumber));
+            Address(card, "HOME", PhysicalAddresses.HomeAddress);
+            Address(card, "WORK", PhysicalAddresses.WorkAddress);
+            Address(card, "POSTAL", PhysicalAddresses.OtherAddress);
+            Line(card, "NOTE", Escape(Body));
+            Line(card, "END:VCARD");
+            File.WriteAllText(fileName, card.ToString());
+        }
+
+        private static void Address(StringBuilder card, string type, MapiContactPhysicalAddress address)
+        {
+            // Post office box; extended address; street; locality; region; postal code; country.
+            string value = string.Join(";", "", "", Escape(address.Street), Escape(address.City), Escape(address.StateOrProvince), Escape(address.PostalCode), Escape(address.Country));
+            Line(card, "ADR;TYPE=" + type, value, ";");
+        }
+
+        /// <summary>
+        /// Adds "name:value" unless the value is empty (or holds only the given separators).
+        /// </summary>
+        internal static void Line(StringBuilder text, string name, string value, string separators = "")
+        {
+            if (value.Trim(separators.ToCharArray()) != "")
+            {
+                Line(text, name + ":" + value);
+            }
+        }
+
+        internal static void Line(StringBuilder text, string line)
+        {
+            text.Append(line).Append("\r\n");
+        }
+
+        /// <summary>
+        /// Escapes a text value as vCard 3.0 and iCalendar want it: backslash, comma, semicolon and
+        /// line breaks.
+        /// </summary>
+        internal static string Escape(string value)
+        {
+            return (value ?? "").Replace("\\", "\\\\").Replace(",", "\\,").Replace(";", "\\;")
+                .Replace("\r\n", "\\n").Replace("\n", "\\n").Replace("\r", "\\n");
         }
     }
 
@@ -175,9 +250,35 @@ namespace Aspose.Email.Mapi
         public DateTime? EndDate { get; set; }
         public MapiAttachmentCollection Attachments { get; internal set; } = new MapiAttachmentCollection();
 
+        /// <summary>
+        /// Writes the appointment as iCalendar text: one VEVENT with its start and end in UTC,
+        /// subject, location and body.
+        /// </summary>
         public void Save(string fileName, AppointmentSaveFormat format)
         {
-            throw new NotSupportedException("Issue C: iCalendar files.");
+            StringBuilder calendar = new StringBuilder();
+            MapiContact.Line(calendar, "BEGIN:VCALENDAR");
+            MapiContact.Line(calendar, "VERSION:2.0");
+            MapiContact.Line(calendar, "PRODID:-//Aspose.Email stand-in//EN");
+            MapiContact.Line(calendar, "BEGIN:VEVENT");
+            MapiContact.Line(calendar, "UID:" + Guid.NewGuid());
+            MapiContact.Line(calendar, "DTSTAMP:" + Utc(DateTime.UtcNow));
+            MapiContact.Line(calendar, "DTSTART:" + Utc(StartDate));
+            if (EndDate.HasValue)
+            {
+                MapiContact.Line(calendar, "DTEND:" + Utc(EndDate.Value));
+            }
+            MapiContact.Line(calendar, "SUMMARY", MapiContact.Escape(Subject));
+            MapiContact.Line(calendar, "LOCATION", MapiContact.Escape(Location));
+            MapiContact.Line(calendar, "DESCRIPTION", MapiContact.Escape(Body));
+            MapiContact.Line(calendar, "END:VEVENT");
+            MapiContact.Line(calendar, "END:VCALENDAR");
+            File.WriteAllText(fileName, calendar.ToString());
+        }
+
+        private static string Utc(DateTime time)
+        {
+            return time.ToUniversalTime().ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture);
         }
     }
 
