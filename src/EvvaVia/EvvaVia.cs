@@ -2155,7 +2155,7 @@ namespace EvvaVia
             dlg.SourceFolderPath = folderPath;
             dlg.treeView = treeView1;
             dlg.ProductInfo = pd;
-            dlg.SERVER = "outlook.office365.com";
+            dlg.SERVER = "Exchange2013";
             dlg.FolderList = folderList;
             dlg.FormClosed += delegate
             {
