@@ -87,5 +87,18 @@ namespace EvvaVia.Tests
             return path;
         }
 
+        /// <summary>
+        /// A mail of another message class (IPM.Post); MsgKit keeps the class in an internal field.
+        /// </summary>
+        public static string Post(string folder, string fileName, string subject)
+        {
+            Email email = new Email(new Sender("alice@example.com", "Alice Sender"), subject);
+            email.BodyText = "Body of " + subject;
+            typeof(Message).GetField("Class", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(email, MsgKit.Enums.MessageClass.IPM_Post);
+            string path = Path.Combine(folder, fileName);
+            email.Save(path);
+            email.Dispose();
+            return path;
+        }
     }
 }

@@ -1,0 +1,142 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Welbelix;
+using Xunit;
+
+namespace EvvaVia.Tests
+{
+    public class UploadTests
+    {
+        /// <summary>
+        /// Points the Exchange stand-in at a new server folder that holds one mailbox, user@example.com.
+        /// </summary>
+        private static string NewServer()
+        {
+            string server = TestData.NewFolder("ews");
+            Directory.CreateDirectory(Path.Combine(server, "user@example.com"));
+            Environment.SetEnvironmentVariable("EWS_STANDIN_DIR", server);
+            return server;
+        }
+
+        private static ExportOffice365 OpenDialog()
+        {
+            Ui.Post(() => Ui.Get<ToolStripButton>(Ui.Main, "tlsStop").PerformClick());
+            return Ui.OpenForm<ExportOffice365>();
+        }
+
+        private static void Login(ExportOffice365 dialog, string address, string password)
+        {
+            Ui.Do(() =>
+            {
+                Ui.Get<TextBox>(dialog, "txt_domain").Text = address;
+                Ui.Get<TextBox>(dialog, "txt_bmailaddress").Text = password;
+            });
+            Ui.Post(() => Ui.Get<Button>(dialog, "btn_office365_login").PerformClick());
+        }
+
+        /// <summary>
+        /// Answers the next message box and waits until it is gone, as the next one may follow at once.
+        /// </summary>
+        private static string Answer()
+        {
+            Form box = Ui.WaitFor(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible));
+            string text = Ui.AnswerMessageBox();
+            Ui.WaitFor(() => !box.Visible);
+            return text;
+        }
+
+        private static void Close(ExportOffice365 dialog)
+        {
+            Ui.Do(() => Ui.Get<Button>(dialog, "lbl_test_connection").PerformClick());
+            Ui.WaitFor(() => !dialog.Visible);
+        }
+
+        /// <summary>
+        /// The items saved in a mailbox folder: each file's lines, the hidden folder class left out.
+        /// </summary>
+        private static string[][] Items(string folder)
+        {
+            return Directory.GetFiles(folder).Where(f => !Path.GetFileName(f).StartsWith(".")).Select(File.ReadAllLines).ToArray();
+        }
+
+        [Fact]
+        public void LoginRefusesEmptyFieldsAnInvalidAddressAndAnUnknownMailbox()
+        {
+            string server = NewServer();
+            ExportOffice365 dialog = OpenDialog();
+            Login(dialog, "", "secret");
+            Assert.Equal("Please enter the login email address.", Answer());
+            Login(dialog, "user@example.com", "");
+            Assert.Equal("Please enter the password.", Answer());
+            Login(dialog, "user at example.com", "secret");
+            Assert.Equal("Please enter a valid login email address.", Answer());
+
+            Login(dialog, "nobody@example.com", "secret");
+            Assert.Contains("refused", Answer());
+            Assert.Equal("Could not connect to the mailbox. Please check the login email address and the password.", Answer());
+            Ui.Do(() =>
+            {
+                Assert.Equal("Not Connected", Ui.Get<Label>(dialog, "lbl_001").Text);
+                Assert.True(Ui.Get<GroupBox>(dialog, "groupBox2").Enabled);
+            });
+            Close(dialog);
+            Assert.Equal(new[] { "user@example.com" }, Directory.GetFileSystemEntries(server).Select(Path.GetFileName));
+            Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(server, "user@example.com")));
+        }
+
+        [Fact]
+        public void UploadPutsEachTickedFolderIntoTheMailboxThirtyAtMost()
+        {
+            string mailbox = Path.Combine(NewServer(), "user@example.com");
+            string root = TestData.NewFolder("upload");
+            TestData.Mail(root, "mail.msg", "Hello mailbox");
+            TestData.Contact(root, "contact.msg");
+            TestData.Appointment(root, "appointment.msg");
+            TestData.Task(root, "task.msg");
+            TestData.Post(root, "post.msg", "Posted note");
+            string sub = Directory.CreateDirectory(Path.Combine(root, "Sub")).FullName;
+            for (int i = 1; i <= 32; i++)
+            {
+                TestData.Mail(sub, i + ".msg", "Message " + i);
+            }
+            BrowseTests.OpenFolder(root);
+
+            ExportOffice365 dialog = OpenDialog();
+            Login(dialog, "user@example.com", "any password");
+            Assert.Equal("The export has been completed.", Answer());
+            Ui.Do(() =>
+            {
+                Assert.Equal("Connected !!!", Ui.Get<Label>(dialog, "lbl_001").Text);
+                Assert.Equal("Export task completed!", Ui.Get<Label>(dialog, "lbl_Progress").Text);
+                ListView log = Ui.Get<FastObjectListView>(dialog, "objectListView1");
+                Assert.Equal(new[] { root, sub }, log.Items.Cast<ListViewItem>().Select(row => row.SubItems[1].Text));
+            });
+            Close(dialog);
+
+            Assert.Equal(new[] { "Archive", "Sub" }, Directory.GetDirectories(mailbox).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal("IPF.Email", File.ReadAllText(Path.Combine(mailbox, "Archive", ".folderclass")));
+            string[][] archive = Items(Path.Combine(mailbox, "Archive"));
+            Assert.Equal(5, archive.Length);
+            // A mail keeps its subject and text body only.
+            Assert.Equal(new[] { "Item: EmailMessage", "BodyType: Text", "Body: Body of Hello mailbox", "ItemClass: IPM.Note", "Subject: Hello mailbox" },
+                archive.Single(item => item.Contains("Subject: Hello mailbox")).Where(line => line.Trim() != ""));
+            Assert.Superset(new[] { "Item: Contact", "GivenName: Dana", "Department: Research", "Body: Met at the fair",
+                "EmailAddresses[EmailAddress1]: Dana Contact <dana@example.com>", "PhoneNumbers[MobilePhone]: +1 555 0100", "PhysicalAddresses[Home]: 1 Main Street, Springfield" }.ToHashSet(),
+                archive.Single(item => item[0] == "Item: Contact").ToHashSet());
+            Assert.Superset(new[] { "Item: Appointment", "Subject: Planning meeting", "Location: Room 7", "Body: Agenda: plans" }.ToHashSet(),
+                archive.Single(item => item[0] == "Item: Appointment").ToHashSet());
+            Assert.Superset(new[] { "Item: Task", "Subject: Write report", "Body: Quarterly numbers" }.ToHashSet(),
+                archive.Single(item => item[0] == "Item: Task").ToHashSet());
+            // Any other class travels as the full message (MIME), written through the temp folder.
+            string[] post = archive.Single(item => !item[0].StartsWith("Item: "));
+            Assert.Contains("Subject: Posted note", post);
+
+            // The trial stops at 30 messages in a folder.
+            string[][] uploaded = Items(Path.Combine(mailbox, "Sub"));
+            Assert.Equal(30, uploaded.Length);
+            Assert.Equal(30, uploaded.Select(item => item.Single(line => line.StartsWith("Subject: Message "))).Distinct().Count());
+        }
+    }
+}
