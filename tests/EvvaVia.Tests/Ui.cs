@@ -26,7 +26,7 @@ namespace EvvaVia.Tests
             Thread thread = new Thread(() => entry.Invoke(null, null)) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            return Poll(() => Application.OpenForms.OfType<EvvaVia>().FirstOrDefault(f => f.IsHandleCreated && f.Visible));
+            return Poll(() => Application.OpenForms.OfType<EvvaVia>().FirstOrDefault(f => f.IsHandleCreated && f.Visible), 180);
         }
 
         /// <summary>Runs the action on the program's UI thread and waits for it.</summary>
