@@ -58,17 +58,19 @@ namespace EvvaVia.Tests
         }
 
         /// <summary>
-        /// Waits for a message box, answers it and gives its text.
+        /// Waits for a message box, answers it, waits until it is gone (the next one may follow at
+        /// once) and gives its text.
         /// </summary>
         public static string AnswerMessageBox(DialogResult answer = DialogResult.OK, int seconds = 60)
         {
             Form box = WaitFor(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible), seconds);
-            return Call(() =>
+            string text = Call(() =>
             {
-                string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
                 box.DialogResult = answer;
-                return text;
+                return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
             });
+            WaitFor(() => !box.Visible, seconds);
+            return text;
         }
 
         public static T Get<T>(object owner, string name)

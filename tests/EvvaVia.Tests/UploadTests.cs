@@ -36,17 +36,6 @@ namespace EvvaVia.Tests
             Ui.Post(() => Ui.Get<Button>(dialog, "btn_office365_login").PerformClick());
         }
 
-        /// <summary>
-        /// Answers the next message box and waits until it is gone, as the next one may follow at once.
-        /// </summary>
-        private static string Answer()
-        {
-            Form box = Ui.WaitFor(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible));
-            string text = Ui.AnswerMessageBox();
-            Ui.WaitFor(() => !box.Visible);
-            return text;
-        }
-
         private static void Close(ExportOffice365 dialog)
         {
             Ui.Do(() => Ui.Get<Button>(dialog, "lbl_test_connection").PerformClick());
@@ -67,15 +56,15 @@ namespace EvvaVia.Tests
             string server = NewServer();
             ExportOffice365 dialog = OpenDialog();
             Login(dialog, "", "secret");
-            Assert.Equal("Please enter the login email address.", Answer());
+            Assert.Equal("Please enter the login email address.", Ui.AnswerMessageBox());
             Login(dialog, "user@example.com", "");
-            Assert.Equal("Please enter the password.", Answer());
+            Assert.Equal("Please enter the password.", Ui.AnswerMessageBox());
             Login(dialog, "user at example.com", "secret");
-            Assert.Equal("Please enter a valid login email address.", Answer());
+            Assert.Equal("Please enter a valid login email address.", Ui.AnswerMessageBox());
 
             Login(dialog, "nobody@example.com", "secret");
-            Assert.Contains("refused", Answer());
-            Assert.Equal("Could not connect to the mailbox. Please check the login email address and the password.", Answer());
+            Assert.Contains("refused", Ui.AnswerMessageBox());
+            Assert.Equal("Could not connect to the mailbox. Please check the login email address and the password.", Ui.AnswerMessageBox());
             Ui.Do(() =>
             {
                 Assert.Equal("Not Connected", Ui.Get<Label>(dialog, "lbl_001").Text);
@@ -105,7 +94,7 @@ namespace EvvaVia.Tests
 
             ExportOffice365 dialog = OpenDialog();
             Login(dialog, "user@example.com", "any password");
-            Assert.Equal("The export has been completed.", Answer());
+            Assert.Equal("The export has been completed.", Ui.AnswerMessageBox());
             Ui.Do(() =>
             {
                 Assert.Equal("Connected !!!", Ui.Get<Label>(dialog, "lbl_001").Text);
