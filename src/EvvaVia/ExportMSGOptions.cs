@@ -270,10 +270,8 @@ namespace EvvaVia
 
                                                     PSTfolder.AddMessage(files);
 
-                                                    // The row shows one less than the number handled so
-                                                    // far, for example 2 after the third message.
-                                                    item.loaded_message_count = count - 1;
-                                                    item.saved_message_count = count - 1;
+                                                    item.loaded_message_count = count;
+                                                    item.saved_message_count = count;
 
                                                     // Make Progress TextBox to Invoked Thread.
                                                     if (this.progressBarPst.InvokeRequired)
@@ -332,7 +330,7 @@ namespace EvvaVia
                 }
                 // Writes one .eml per message into a copy of the folder tree under the chosen
                 // output path. For example, \Inbox\Sub goes to <output>\Inbox\Sub.
-                if (this.btnSaveAction == "EML")
+                if (this.btnSaveAction == "EML" || this.btnSaveAction == "EML_OST")
                 {
                     foreach (clsFolderList folder in this.FolderList)
                     {
@@ -439,8 +437,8 @@ namespace EvvaVia
                                                     files.Save(filepath, Aspose.Email.SaveOptions.DefaultEml);
 
 
-                                                    item.loaded_message_count = count - 1;
-                                                    item.saved_message_count = count - 1;
+                                                    item.loaded_message_count = count;
+                                                    item.saved_message_count = count;
 
                                                     // Make Progress TextBox to Invoked Thread.
                                                     if (this.progressBarPst.InvokeRequired)
@@ -611,8 +609,8 @@ namespace EvvaVia
                                                     {
                                                     }
 
-                                                    item.loaded_message_count = count - 1;
-                                                    item.saved_message_count = count - 1;
+                                                    item.loaded_message_count = count;
+                                                    item.saved_message_count = count;
 
                                                     // Make Progress TextBox to Invoked Thread.
                                                     if (this.progressBarPst.InvokeRequired)
@@ -781,8 +779,8 @@ namespace EvvaVia
                                                     {
                                                     }
 
-                                                    item.loaded_message_count = count - 1;
-                                                    item.saved_message_count = count - 1;
+                                                    item.loaded_message_count = count;
+                                                    item.saved_message_count = count;
 
                                                     // Make Progress TextBox to Invoked Thread.
                                                     if (this.progressBarPst.InvokeRequired)
@@ -978,8 +976,8 @@ namespace EvvaVia
                                                     // been copied into the folder file.
                                                     File.Delete(tempPath);
 
-                                                    item.loaded_message_count = count - 1;
-                                                    item.saved_message_count = count - 1;
+                                                    item.loaded_message_count = count;
+                                                    item.saved_message_count = count;
 
                                                     // Make Progress TextBox to Invoked Thread.
                                                     if (this.progressBarPst.InvokeRequired)

@@ -234,8 +234,8 @@ namespace EvvaVia
                                                 // is used and what kind of Exchange item is created.
                                                 SaveToExchange(mm.MessageClass, mm);
 
-                                                savingLog.loaded_message_count = SrNo - 1;
-                                                savingLog.saved_message_count = SrNo - 1;
+                                                savingLog.loaded_message_count = SrNo;
+                                                savingLog.saved_message_count = SrNo;
 
                                                 if (progressBar1.InvokeRequired)
                                                 {
@@ -577,7 +577,7 @@ namespace EvvaVia
                     string title = mapiContact.ProfessionalInfo.Title;
                     if (!string.IsNullOrEmpty(title))
                     {
-                        item.Surname = title;
+                        item.JobTitle = title;
                     }
 
                     string assistant = mapiContact.ProfessionalInfo.Assistant;

@@ -223,13 +223,13 @@ namespace EvvaVia
             this.txt_domain.Size = new Size(429, 20);
             this.txt_domain.TabIndex = 4;
             this.Label5.AutoSize = true;
-            this.Label5.Location = new Point(20, 140);
+            this.Label5.Location = new Point(20, 111);
             this.Label5.Name = "Label5";
             this.Label5.Size = new Size(62, 13);
             this.Label5.TabIndex = 3;
             this.Label5.Text = "User Email";
             this.Label4.AutoSize = true;
-            this.Label4.Location = new Point(20, 111);
+            this.Label4.Location = new Point(20, 140);
             this.Label4.Name = "Label4";
             this.Label4.Size = new Size(116, 13);
             this.Label4.TabIndex = 2;

@@ -232,6 +232,7 @@ namespace Microsoft.Exchange.WebServices.Data
         public string Manager { get => Get<string>(); set => Set(value); }
         public string OfficeLocation { get => Get<string>(); set => Set(value); }
         public string Profession { get => Get<string>(); set => Set(value); }
+        public string JobTitle { get => Get<string>(); set => Set(value); }
         public string AssistantName { get => Get<string>(); set => Set(value); }
         public string BusinessHomePage { get => Get<string>(); set => Set(value); }
         public string SpouseName { get => Get<string>(); set => Set(value); }

@@ -15,9 +15,10 @@ namespace EvvaVia.Tests
     {
         /// <summary>
         /// Opens Export from the File menu, picks the output folder and the action, runs it and
-        /// answers the trial notice and the completion message. Gives the output folder.
+        /// answers the trial notice and the completion message. Each ticked folder's log row counts the
+        /// messages handled: 1, 1, 3 and 30 of 31 (trial). Gives the output folder.
         /// </summary>
-        private static string Export(string action, int logRows)
+        private static string Export(string action)
         {
             string output = TestData.NewFolder("export-out");
             ToolStripMenuItem file = Ui.Get<ToolStripMenuItem>(Ui.Main, "mnuFileEx");
@@ -35,7 +36,13 @@ namespace EvvaVia.Tests
             Assert.StartsWith("Export completed", Ui.AnswerMessageBox());
             Ui.Do(() =>
             {
-                Assert.Equal(logRows, Ui.Get<FastObjectListView>(dialog, "listLog").GetItemCount());
+                FastObjectListView log = Ui.Get<FastObjectListView>(dialog, "listLog");
+                Assert.Equal(new[] { 1, 1, 3, 30 }, Enumerable.Range(0, log.GetItemCount()).Select(row =>
+                {
+                    log.SelectedIndices.Clear();
+                    log.SelectedIndices.Add(row);
+                    return ((savingLogProgress)log.SelectedObject).saved_message_count;
+                }).OrderBy(count => count));
                 Assert.Equal("Close", ok.Text);
                 ok.PerformClick();
             });
@@ -73,7 +80,7 @@ namespace EvvaVia.Tests
             string store = Path.GetFileName(root);
 
             // One storage file: the store's name, the folder tree and the .msg files, 30 at most.
-            string output = Export("PST -> MSG", 4);
+            string output = Export("PST -> MSG");
             using (ZipArchive zip = Ui.WaitFor(() => OpenZip(Path.Combine(output, store + ".pst"))))
             {
                 Assert.Equal(new[] { store + ".pst" }, Files(output, "*"));
@@ -91,7 +98,7 @@ namespace EvvaVia.Tests
             }
 
             // One .eml per message in a copy of the folder tree.
-            output = Export("PST -> EML", 4);
+            output = Export("PST -> EML");
             string[] emls = Files(output, "*");
             Assert.Equal(new[] { "Inbox/Sub/appointment.eml", "Inbox/Sub/c.eml", "Inbox/Sub/contact.eml", "Inbox/a.eml", "top.eml" }, emls.Where(f => !f.StartsWith("Bulk")));
             Assert.Equal(30, emls.Count(f => f.StartsWith("Bulk/")));
@@ -108,28 +115,28 @@ namespace EvvaVia.Tests
             Assert.Equal("attached text", new StreamReader(attachment.Content.Open()).ReadToEnd());
 
             // One text file per folder: every message as EML after a START: line.
-            output = Export("PST -> ICS", 4);
+            output = Export("PST -> ICS");
             Assert.Equal(new[] { "Bulk/Bulk.csv", "Inbox/Inbox.csv", "Inbox/Sub/Sub.csv", store + ".csv" }, Files(output, "*"));
             string[] lines = File.ReadAllLines(Path.Combine(output, "Bulk", "Bulk.csv"));
             Assert.Equal(30, lines.Count(l => l.StartsWith("START:")));
             Assert.Equal(30, lines.Count(l => l.StartsWith("Subject: Bulk ")));
 
             // Contacts only as vCards, appointments only as iCalendar files.
-            string vcard = File.ReadAllText(Path.Combine(Export("PST -> VCF", 4), "Inbox", "Sub", "contact.vcf"));
+            string vcard = File.ReadAllText(Path.Combine(Export("PST -> VCF"), "Inbox", "Sub", "contact.vcf"));
             Assert.Contains("\r\nFN:Dana Contact\r\n", vcard);
             Assert.Contains("\r\nN:Contact;Dana;;;\r\n", vcard);
             Assert.Contains("\r\nEMAIL;TYPE=INTERNET:dana@example.com\r\n", vcard);
             Assert.Contains("\r\nTEL;TYPE=CELL:+1 555 0100\r\n", vcard);
             Assert.Contains("\r\nADR;TYPE=HOME:;;1 Main Street;Springfield;;;\r\n", vcard);
             Assert.Contains("\r\nNOTE:Met at the fair", vcard);
-            output = Export("OST -> ICS", 4);
+            output = Export("OST -> ICS");
             Assert.Equal(new[] { "Inbox/Sub/appointment.ics" }, Files(output, "*"));
             string ics = File.ReadAllText(Path.Combine(output, "Inbox", "Sub", "appointment.ics"));
             Assert.Contains("\r\nDTSTART:20260506T090000Z\r\nDTEND:20260506T100000Z\r\nSUMMARY:Planning meeting\r\nLOCATION:Room 7\r\n", ics);
             Assert.Contains("\r\nDESCRIPTION:Agenda: plans", ics);
 
-            // "OST -> EML" has no branch: nothing is written, and completion still shows.
-            Assert.Empty(Directory.GetFileSystemEntries(Export("OST -> EML", 0)));
+            // "OST -> EML" writes the same .eml files.
+            Assert.Equal(emls, Files(Export("OST -> EML"), "*"));
         }
 
         private static ZipArchive OpenZip(string path)

@@ -55,6 +55,12 @@ namespace EvvaVia.Tests
         {
             string server = NewServer();
             ExportOffice365 dialog = OpenDialog();
+            Ui.Do(() =>
+            {
+                // The address box is the one labelled "User Email".
+                TextBox address = Ui.Get<TextBox>(dialog, "txt_domain");
+                Assert.Equal("User Email", address.Parent.Controls.OfType<Label>().OrderBy(label => Math.Abs(label.Top - address.Top)).First().Text);
+            });
             Login(dialog, "", "secret");
             Assert.Equal("Please enter the login email address.", Ui.AnswerMessageBox());
             Login(dialog, "user@example.com", "");
@@ -101,6 +107,7 @@ namespace EvvaVia.Tests
                 Assert.Equal("Export task completed!", Ui.Get<Label>(dialog, "lbl_Progress").Text);
                 ListView log = Ui.Get<FastObjectListView>(dialog, "objectListView1");
                 Assert.Equal(new[] { root, sub }, log.Items.Cast<ListViewItem>().Select(row => row.SubItems[1].Text));
+                Assert.Equal(new[] { "5", "30" }, log.Items.Cast<ListViewItem>().Select(row => row.SubItems[2].Text));
             });
             Close(dialog);
 
@@ -111,7 +118,7 @@ namespace EvvaVia.Tests
             // A mail keeps its subject and text body only.
             Assert.Equal(new[] { "Item: EmailMessage", "BodyType: Text", "Body: Body of Hello mailbox", "ItemClass: IPM.Note", "Subject: Hello mailbox" },
                 archive.Single(item => item.Contains("Subject: Hello mailbox")).Where(line => line.Trim() != ""));
-            Assert.Superset(new[] { "Item: Contact", "GivenName: Dana", "Department: Research", "Body: Met at the fair",
+            Assert.Superset(new[] { "Item: Contact", "GivenName: Dana", "Surname: Contact", "JobTitle: Engineer", "Department: Research", "Body: Met at the fair",
                 "EmailAddresses[EmailAddress1]: Dana Contact <dana@example.com>", "PhoneNumbers[MobilePhone]: +1 555 0100", "PhysicalAddresses[Home]: 1 Main Street, Springfield" }.ToHashSet(),
                 archive.Single(item => item[0] == "Item: Contact").ToHashSet());
             Assert.Superset(new[] { "Item: Appointment", "Subject: Planning meeting", "Location: Room 7", "Body: Agenda: plans" }.ToHashSet(),
