@@ -1922,9 +1922,10 @@ namespace EvvaVia
         {
             try
             {
-                FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-                fileStream.Write(byteArray, 0, byteArray.Length);
-                fileStream.Close();
+                using (FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+                {
+                    fileStream.Write(byteArray, 0, byteArray.Length);
+                }
                 return true;
             }
             catch (Exception ex)
@@ -1959,7 +1960,7 @@ namespace EvvaVia
                             {
                                 string fileName = message.Attachments[i].FileName.ToString();
                                 fileName = fileName.Replace(Strings.hefbG21ElZ(1216), "");
-                                string attachmentPath = EDBTempPath + fileName;
+                                string attachmentPath = EDBTempPath + Path.GetFileName(fileName);
                                 try
                                 {
                                     if (message.Attachments[i].BinaryData != null)

@@ -99,6 +99,11 @@ namespace EvvaVia
                 this.closeClick = 0;
                 if (this.btnSaveAction != "" && this.btnOk.Text == "OK")
                 {
+                    if (string.IsNullOrEmpty(this.SelectedPath))
+                    {
+                        MessageBox.Show("Please select the output folder.");
+                        return;
+                    }
                     // Any value other than exactly "Full" counts as trial, including null.
                     if (this.SoftwareAs != "Full")
                     {
@@ -130,8 +135,9 @@ namespace EvvaVia
         /// <summary>
         /// Worker-thread body of the export. Each branch below runs only when btnSaveAction holds
         /// its exact value, so an action with no matching branch writes nothing and still reports
-        /// completion. Any exception escaping a branch is swallowed, and the completion message is
-        /// then skipped.
+        /// completion. An exception escaping a branch skips the completion message: the store is
+        /// released and the error shown. Cancelling or closing the dialog stops the export at the
+        /// next message and releases the store.
         /// </summary>
         public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
@@ -240,6 +246,11 @@ namespace EvvaVia
 
                                         foreach (var file in dir.GetFiles())
                                         {
+                                            if (this.closeClick == 1)
+                                            {
+                                                ReleaseStore();
+                                                return;
+                                            }
                                             string strExtension = file.Extension;
 
                                             // The comparison is case-sensitive, so a file ending
@@ -405,6 +416,11 @@ namespace EvvaVia
 
                                         foreach (var file in dir.GetFiles())
                                         {
+                                            if (this.closeClick == 1)
+                                            {
+                                                ReleaseStore();
+                                                return;
+                                            }
                                             string strExtension = file.Extension;
                                             string filepath = foldername;
 
@@ -426,9 +442,7 @@ namespace EvvaVia
                                                 try
                                                 {
                                                     filepath = filepath + "\\" + file.Name;
-                                                    // Replace acts on every occurrence of ".msg" in the
-                                                    // whole path, not only the final extension.
-                                                    filepath = filepath.Replace(strExtension, ".eml");
+                                                    filepath = Path.ChangeExtension(filepath, ".eml");
 
                                                     Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
@@ -570,6 +584,11 @@ namespace EvvaVia
 
                                         foreach (var file in dir.GetFiles())
                                         {
+                                            if (this.closeClick == 1)
+                                            {
+                                                ReleaseStore();
+                                                return;
+                                            }
                                             string strExtension = file.Extension;
                                             string filepath = foldername;
 
@@ -588,7 +607,7 @@ namespace EvvaVia
                                                 try
                                                 {
                                                     filepath = filepath + "\\" + file.Name;
-                                                    filepath = filepath.Replace(strExtension, ".vcf");
+                                                    filepath = Path.ChangeExtension(filepath, ".vcf");
 
                                                     Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
@@ -666,9 +685,9 @@ namespace EvvaVia
                         }
                     }
                 }
-                // Calendar export: only messages that convert to a calendar item produce an .ics
-                // file; others are skipped by the inner catch but still counted.
-                if (this.btnSaveAction == "ICS_OST")
+                // Calendar export, for both ICS actions: only messages that convert to a calendar
+                // item produce an .ics file; others are skipped by the inner catch but still counted.
+                if (this.btnSaveAction == "ICS_OST" || this.btnSaveAction == "ICS")
                 {
                     foreach (clsFolderList folder in this.FolderList)
                     {
@@ -743,6 +762,11 @@ namespace EvvaVia
 
                                         foreach (var file in dir.GetFiles())
                                         {
+                                            if (this.closeClick == 1)
+                                            {
+                                                ReleaseStore();
+                                                return;
+                                            }
                                             string strExtension = file.Extension;
                                             string filepath = foldername;
 
@@ -761,7 +785,7 @@ namespace EvvaVia
                                                 try
                                                 {
                                                     filepath = filepath + "\\" + file.Name;
-                                                    filepath = filepath.Replace(strExtension, ".ics");
+                                                    filepath = Path.ChangeExtension(filepath, ".ics");
 
                                                     Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
@@ -836,8 +860,8 @@ namespace EvvaVia
                         }
                     }
                 }
-                // The "ICS" action writes one text file per folder, named after the folder with a
-                // .csv extension (the root node's text is a full path, hence GetFileName). Each
+                // The "ICS" action also writes one text file per folder, named after the folder with
+                // a .csv extension (the root node's text is a full path, hence GetFileName). Each
                 // message is converted to EML and appended in full.
                 if (this.btnSaveAction == "ICS")
                 {
@@ -885,13 +909,14 @@ namespace EvvaVia
 
                             // Create a list of Enteries in the folder.
 
+                            StreamWriter file1 = null;
                             try
                             {
                                 string filepath = foldername + "\\" + Path.GetFileName(folder.TreeNode.Text) + ".csv";
 
-                                // One writer per folder, open for the whole loop. A failure before
-                                // Close leaves the file as far as it was written.
-                                var file1 = new System.IO.StreamWriter(filepath);
+                                // One writer per folder, open for the whole loop and closed on every
+                                // path by the finally below.
+                                file1 = new System.IO.StreamWriter(filepath);
 
 
                                 DirectoryInfo dir = new DirectoryInfo(folder.TreeNode.FullPath);
@@ -919,6 +944,11 @@ namespace EvvaVia
                                         int Total = dir.GetFiles().Count();
                                         foreach (var file in dir.GetFiles())
                                         {
+                                            if (this.closeClick == 1)
+                                            {
+                                                ReleaseStore();
+                                                return;
+                                            }
                                             string strExtension = file.Extension;
                                             // This local hides the tempPath property; each message
                                             // gets a fresh path under the system temp folder.
@@ -944,7 +974,7 @@ namespace EvvaVia
                                                     // temp path. This is safe only because the file is
                                                     // deleted before the next message.
                                                     tempPath = tempPath + "\\" + file.Name;
-                                                    tempPath = tempPath.Replace(strExtension, ".eml");
+                                                    tempPath = Path.ChangeExtension(tempPath, ".eml");
                                                     Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
                                                     string subject = files.Subject;
@@ -1030,6 +1060,10 @@ namespace EvvaVia
                             catch 
                             {
                             }
+                            finally
+                            {
+                                file1?.Close();
+                            }
 
 
                         }
@@ -1064,8 +1098,14 @@ namespace EvvaVia
                 // the catch absorbs the failure.
                 ReleaseStore();
             }
-            catch
+            catch (Exception ex)
             {
+                ReleaseStore();
+                this.btnOk.Invoke(new MethodInvoker(delegate
+                {
+                    this.btnOk.Enabled = true;
+                    MessageBox.Show(ex.Message);
+                }));
             }
 
 
@@ -1398,13 +1438,13 @@ namespace EvvaVia
                 {
 
 
-                    pst.CreatePredefinedFolder("Deleted Items", StandardIpmFolder.Inbox);
-                    pst.CreatePredefinedFolder("Drafts", StandardIpmFolder.Journal);
-                    pst.CreatePredefinedFolder("Inbox", StandardIpmFolder.Outbox);
-                    pst.CreatePredefinedFolder("Outbox", StandardIpmFolder.Appointments);
-                    pst.CreatePredefinedFolder("Sent Items", StandardIpmFolder.DeletedItems);
-                    pst.CreatePredefinedFolder("Junk Mail", StandardIpmFolder.Drafts);
-                    pst.CreatePredefinedFolder("Search Root", StandardIpmFolder.Notes);
+                    pst.CreatePredefinedFolder("Deleted Items", StandardIpmFolder.DeletedItems);
+                    pst.CreatePredefinedFolder("Drafts", StandardIpmFolder.Drafts);
+                    pst.CreatePredefinedFolder("Inbox", StandardIpmFolder.Inbox);
+                    pst.CreatePredefinedFolder("Outbox", StandardIpmFolder.Outbox);
+                    pst.CreatePredefinedFolder("Sent Items", StandardIpmFolder.SentItems);
+                    pst.CreatePredefinedFolder("Junk Mail", StandardIpmFolder.JunkEmail);
+                    pst.CreatePredefinedFolder("Search Root", StandardIpmFolder.Unspecified);
 
 
                 }
@@ -1549,7 +1589,7 @@ namespace EvvaVia
 
                 tempEntity.To = new AddressList();
 
-                dest.Trim();
+                dest = dest.Trim();
 
                 if (dest != "")
                 {
@@ -1611,7 +1651,7 @@ namespace EvvaVia
                     {
                         tempEntity.From = new AddressList();
 
-                        fwd.Trim();
+                        fwd = fwd.Trim();
 
                         string[] split = Regex.Split(fwd, Environment.NewLine);
 
@@ -1673,7 +1713,7 @@ namespace EvvaVia
                     {
                         tempEntity.Cc = new AddressList();
 
-                        fwdcc.Trim();
+                        fwdcc = fwdcc.Trim();
 
                         string[] split = Regex.Split(fwdcc, Environment.NewLine);
 
@@ -1735,7 +1775,7 @@ namespace EvvaVia
                     {
                         tempEntity.Bcc = new AddressList();
 
-                        fwdbcc.Trim();
+                        fwdbcc = fwdbcc.Trim();
 
                         string[] split = Regex.Split(fwdbcc, Environment.NewLine);
 
@@ -1999,7 +2039,7 @@ namespace EvvaVia
                  @"<( )*a([^>])*>", string.Empty,
                  System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result = System.Text.RegularExpressions.Regex.Replace(result,
-                 @"(<( )*(/)( )*b( )*>)", string.Empty,
+                 @"(<( )*(/)( )*a( )*>)", string.Empty,
                  System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
             result = System.Text.RegularExpressions.Regex.Replace(result,
@@ -2257,6 +2297,7 @@ namespace EvvaVia
 
         private void ExportMSGOptions_FormClosing(object sender, FormClosingEventArgs e)
         {
+            this.closeClick = 1;
             try
             {
                 if (this.activeThread.ThreadState.ToString() == ThreadState.Running.ToString() && this.activeThread != null)

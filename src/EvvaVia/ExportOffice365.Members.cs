@@ -100,8 +100,8 @@ namespace EvvaVia
 
         private void ExportOffice365_Load(object sender, EventArgs e)
         {
-            // SERVER picks the login mode. "Exchange2010SP1" selects the on-premises option; every
-            // other value, null included, selects Office 365.
+            // SERVER picks the login option shown first. "Exchange2010SP1" selects the on-premises
+            // option; every other value, null included, selects Office 365.
             if (SERVER == "Exchange2010SP1")
             {
                 rd_91.Checked = true;
@@ -110,6 +110,14 @@ namespace EvvaVia
             {
                 rd_92.Checked = true;
             }
+        }
+
+        /// <summary>
+        /// The destination host and version belong to the other-version option only.
+        /// </summary>
+        private void rd_91_CheckedChanged(object sender, EventArgs e)
+        {
+            Label1.Enabled = txt_destination_username.Enabled = label6.Enabled = cmb_destination_office365.Enabled = rd_91.Checked;
         }
 
         /// <summary>
@@ -207,6 +215,10 @@ namespace EvvaVia
                                     int SrNo = 0;
                                     foreach (FileInfo file in dir1.GetFiles())
                                     {
+                                        if (AskCancel == 1)
+                                        {
+                                            return;
+                                        }
                                         string extension = file.Extension;
                                         if (extension == ".msg")
                                         {
@@ -222,8 +234,9 @@ namespace EvvaVia
                                                     break;
                                                 }
                                             }
-                                            // A message that fails to load or save is skipped
-                                            // silently, and the loop continues with the next file.
+                                            // A message that fails to load or save is skipped and
+                                            // not counted as saved; the loop continues with the
+                                            // next file.
                                             try
                                             {
                                                 MapiMessage mm = MapiMessage.FromFile(file.FullName);
@@ -235,7 +248,7 @@ namespace EvvaVia
                                                 SaveToExchange(mm.MessageClass, mm);
 
                                                 savingLog.loaded_message_count = SrNo;
-                                                savingLog.saved_message_count = SrNo;
+                                                savingLog.saved_message_count++;
 
                                                 if (progressBar1.InvokeRequired)
                                                 {
@@ -479,7 +492,7 @@ namespace EvvaVia
                         }
                         else if (messageClass == "IPF.Note" || messageClass == "IPM.Note")
                         {
-                            SaveEmail(rootFolder.Id, mm);
+                            SaveEmail2(rootFolder.Id, mm);
                         }
                         else
                         {
@@ -488,11 +501,14 @@ namespace EvvaVia
                     }
                     catch (Exception ex)
                     {
+                        throw;
                     }
                 }
             }
             catch
-            { }
+            {
+                throw;
+            }
         }
 
         /// <summary>
@@ -930,6 +946,7 @@ namespace EvvaVia
                 }
                 catch (Exception ex)
                 {
+                    throw;
                 }
             }
             catch (Exception ex)
@@ -937,6 +954,7 @@ namespace EvvaVia
                 // This runs on the worker thread, so the message box is shown from there and
                 // blocks the export until it is dismissed.
                 MessageBox.Show(ex.Message);
+                throw;
             }
         }
 
@@ -1017,11 +1035,14 @@ namespace EvvaVia
                 }
                 catch (Exception ex)
                 {
+                    throw;
                 }
           
             }
             catch (Exception ex)
-            { }
+            {
+                throw;
+            }
         }
 
         /// <summary>
@@ -1110,10 +1131,13 @@ namespace EvvaVia
                 }
                 catch (Exception ex)
                 {
+                    throw;
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                throw;
+            }
         }
 
         /// <summary>
@@ -1146,6 +1170,7 @@ namespace EvvaVia
 
                 EmailMessage ob = new EmailMessage(objExchangeService);
                 byte[] attachmentContent = System.IO.File.ReadAllBytes(emlfile);
+                File.Delete(emlfile);
                 ob.MimeContent = new MimeContent("UTF-8", attachmentContent);
 
                 // Property tag 0x0E07 is PR_MESSAGE_FLAGS. Setting it to 1 (the read flag) before
@@ -1161,12 +1186,15 @@ namespace EvvaVia
                 }
                 catch (Exception ex)
                 {
+                    throw;
                 }
 
                 ob = null;
             }
             catch (Exception ex)
-            { }
+            {
+                throw;
+            }
         }
 
         /// <summary>
@@ -1231,7 +1259,7 @@ namespace EvvaVia
                 MimeEntity mainEntity = message.MainEntity;
 
                 mainEntity.To = new AddressList();
-                to.Trim();
+                to = to.Trim();
                 if (to != "")
                 {
                     try
@@ -1284,7 +1312,7 @@ namespace EvvaVia
                     try
                     {
                         mainEntity.From = new AddressList();
-                        here.Trim();
+                        here = here.Trim();
                         string[] froms = System.Text.RegularExpressions.Regex.Split(here, ", ");
                         foreach (var fromMail in froms)
                         {
@@ -1329,7 +1357,7 @@ namespace EvvaVia
                     try
                     {
                         mainEntity.Cc = new AddressList();
-                        cc.Trim();
+                        cc = cc.Trim();
                         string[] ccs = System.Text.RegularExpressions.Regex.Split(cc, ", ");
                         foreach (var CCMail in ccs)
                         {
@@ -1374,7 +1402,7 @@ namespace EvvaVia
                     try
                     {
                         mainEntity.Bcc = new AddressList();
-                        bcc.Trim();
+                        bcc = bcc.Trim();
                         string[] bccs = System.Text.RegularExpressions.Regex.Split(bcc, ", ");
                         foreach (var BCCMail in bccs)
                         {
@@ -1701,6 +1729,7 @@ namespace EvvaVia
 
         private void ExportOffice365_FormClosing(object sender, FormClosingEventArgs e)
         {
+            AskCancel = 1;
             try
             {
                 // Any exception here is swallowed so that closing is never cancelled.
@@ -1775,9 +1804,9 @@ namespace EvvaVia
         /// </summary>
         private static ExchangeService objExchangeService = new ExchangeService();
         /// <summary>
-        /// Only "Exchange2013" (the Office 365 endpoint) and "Exchange2010SP1" (a host given in
-        /// Title) are handled, and any other SERVER value returns false. Listing the root folders
-        /// serves as the login test, so a success means the credentials can read the mailbox.
+        /// The chosen login option picks the endpoint: the Office 365 one, or for the other version
+        /// the host given in Title. Listing the root folders serves as the login test, so a
+        /// success means the credentials can read the mailbox.
         /// </summary>
         private bool Check_Connection(string emailaddress, string password, string Title)
         {
@@ -1785,7 +1814,7 @@ namespace EvvaVia
 
             try
             {
-                if (SERVER == "Exchange2013")
+                if (rd_92.Checked)
                 {
                     objExchangeService = new ExchangeService();
                     objExchangeService.Credentials = new Microsoft.Exchange.WebServices.Data.WebCredentials(emailaddress, password);
@@ -1808,7 +1837,7 @@ namespace EvvaVia
                     }
                 }
 
-                if (SERVER == "Exchange2010SP1")
+                if (rd_91.Checked)
                 {
                     ExchangeVersion ExchangeVersionID = CheckVersion(destinationusername);
                     objExchangeService = new ExchangeService(ExchangeVersionID);

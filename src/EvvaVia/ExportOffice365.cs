@@ -204,6 +204,7 @@ namespace EvvaVia
             this.rd_91.TabIndex = 7;
             this.rd_91.Text = "Another version";
             this.rd_91.UseVisualStyleBackColor = true;
+            this.rd_91.CheckedChanged += new EventHandler(this.rd_91_CheckedChanged);
             this.rd_92.AutoSize = true;
             this.rd_92.Checked = true;
             this.rd_92.Location = new Point(151, 29);

@@ -24,7 +24,10 @@ namespace Aspose.Email.Storage.Pst
         Appointments,
         DeletedItems,
         Drafts,
-        Notes
+        Notes,
+        SentItems,
+        JunkEmail,
+        Unspecified
     }
 
     public class MessageInfo

@@ -48,6 +48,13 @@ namespace EvvaVia.Tests
             TestData.Mail(inbox, "a.msg", "With attachments", notes, data);
             TestData.Mail(inbox, "b.msg", "Plain");
             TestData.Mail(sent, "c.msg", "Sent one");
+            // An attachment named with a parent folder (MsgKit keeps base names, so the name is set
+            // in the file afterwards; \ is a separator for the program's paths, as on Windows).
+            string outside = "side-" + System.Guid.NewGuid().ToString("N") + ".txt";
+            string named = TestData.Mail(sent, "d.msg", "Named outside", TestData.TextFile(root, "zzz" + outside, "not outside"));
+            Encoding bytes = Encoding.GetEncoding(28591);
+            string Raw(string text) => bytes.GetString(Encoding.Unicode.GetBytes(text));
+            File.WriteAllBytes(named, bytes.GetBytes(bytes.GetString(File.ReadAllBytes(named)).Replace(Raw("zzz" + outside), Raw("..\\" + outside))));
 
             TreeView tree = OpenFolder(root);
             TreeNode rootNode = Ui.Call(() => tree.Nodes[0]);
@@ -82,6 +89,12 @@ namespace EvvaVia.Tests
             string preview = Ui.Call(() => main.EDBTempPath);
             Assert.Equal("first attachment", File.ReadAllText(Path.Combine(preview, "notes.txt")));
             Assert.Contains("Body of With attachments", File.ReadAllText(Path.Combine(preview, "s29962")));
+
+            // Its file stays in the preview folder.
+            list = SelectFolder(Ui.Call(() => rootNode.Nodes.Cast<TreeNode>().Single(n => n.Text == "Sent")), 2);
+            Ui.Do(() => list.Items.Cast<ListViewItem>().Single(i => i.ImageKey == "s20376").Selected = true);
+            Assert.Equal("not outside", File.ReadAllText(Path.Combine(preview, outside)));
+            Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), outside)));
 
             // A second folder replaces the first one: its tree and its ticked folders only.
             string other = TestData.NewFolder("browse-other");

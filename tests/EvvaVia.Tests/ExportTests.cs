@@ -4,6 +4,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using MimeKit;
 using Welbelix;
@@ -14,13 +15,11 @@ namespace EvvaVia.Tests
     public class ExportTests
     {
         /// <summary>
-        /// Opens Export from the File menu, picks the output folder and the action, runs it and
-        /// answers the trial notice and the completion message. Each ticked folder's log row counts the
-        /// messages handled: 1, 1, 3 and 30 of 31 (trial). Gives the output folder.
+        /// Opens Export from the File menu, picks the output folder (when given) and the action, and
+        /// clicks OK.
         /// </summary>
-        private static string Export(string action)
+        private static ExportMSGOptions Start(string output, string action)
         {
-            string output = TestData.NewFolder("export-out");
             ToolStripMenuItem file = Ui.Get<ToolStripMenuItem>(Ui.Main, "mnuFileEx");
             Ui.Post(() => file.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Export").PerformClick());
             ExportMSGOptions dialog = Ui.OpenForm<ExportMSGOptions>();
@@ -30,14 +29,26 @@ namespace EvvaVia.Tests
                 Ui.Get<TextBox>(dialog, "txtSelectedPath").Text = output;
                 Ui.Get<ComboBox>(dialog, "selectAction").SelectedItem = action;
             });
+            Ui.Post(() => Ui.Get<Button>(dialog, "btnOk").PerformClick());
+            return dialog;
+        }
+
+        /// <summary>
+        /// Runs the action and answers the trial notice and the completion message. Each ticked
+        /// folder's log row counts the messages handled: 1, 1, 3 and 30 of 31 (trial), unless other
+        /// rows are given. Gives the output folder.
+        /// </summary>
+        private static string Export(string action, params int[] rows)
+        {
+            string output = TestData.NewFolder("export-out");
+            ExportMSGOptions dialog = Start(output, action);
             Button ok = Ui.Get<Button>(dialog, "btnOk");
-            Ui.Post(() => ok.PerformClick());
             Assert.StartsWith("Trial version", Ui.AnswerMessageBox());
             Assert.StartsWith("Export completed", Ui.AnswerMessageBox());
             Ui.Do(() =>
             {
                 FastObjectListView log = Ui.Get<FastObjectListView>(dialog, "listLog");
-                Assert.Equal(new[] { 1, 1, 3, 30 }, Enumerable.Range(0, log.GetItemCount()).Select(row =>
+                Assert.Equal(rows.Length > 0 ? rows : new[] { 1, 1, 3, 30 }, Enumerable.Range(0, log.GetItemCount()).Select(row =>
                 {
                     log.SelectedIndices.Clear();
                     log.SelectedIndices.Add(row);
@@ -92,6 +103,11 @@ namespace EvvaVia.Tests
                 Assert.Equal(3, names.Count(n => Regex.IsMatch(n, @"^Inbox/Sub/[^/]+\.msg$")));
                 Assert.Equal(30, names.Count(n => Regex.IsMatch(n, @"^Bulk/[^/]+\.msg$")));
                 Assert.True(names.Where(n => n.EndsWith("/")).All(n => names.Contains(n + "class.txt")));
+                // The predefined folders are mail folders, each of its own kind.
+                foreach (string predefined in new[] { "Deleted Items", "Drafts", "Inbox", "Outbox", "Sent Items", "Junk Mail", "Search Root" })
+                {
+                    Assert.Equal("IPF.Note", new StreamReader(zip.GetEntry(predefined + "/class.txt").Open()).ReadToEnd());
+                }
                 MemoryStream stored = new MemoryStream();
                 zip.GetEntry("Inbox/1.msg").Open().CopyTo(stored);
                 Assert.Equal(File.ReadAllBytes(Path.Combine(inbox, "a.msg")), stored.ToArray());
@@ -114,9 +130,10 @@ namespace EvvaVia.Tests
             Assert.Equal("notes.txt", attachment.FileName);
             Assert.Equal("attached text", new StreamReader(attachment.Content.Open()).ReadToEnd());
 
-            // One text file per folder: every message as EML after a START: line.
-            output = Export("PST -> ICS");
-            Assert.Equal(new[] { "Bulk/Bulk.csv", "Inbox/Inbox.csv", "Inbox/Sub/Sub.csv", store + ".csv" }, Files(output, "*"));
+            // The appointment as an iCalendar file and one text file per folder: every message as
+            // EML after a START: line. Each folder has a log row for each of the two.
+            output = Export("PST -> ICS", 1, 1, 1, 1, 3, 3, 30, 30);
+            Assert.Equal(new[] { "Bulk/Bulk.csv", "Inbox/Inbox.csv", "Inbox/Sub/Sub.csv", "Inbox/Sub/appointment.ics", store + ".csv" }, Files(output, "*"));
             string[] lines = File.ReadAllLines(Path.Combine(output, "Bulk", "Bulk.csv"));
             Assert.Equal(30, lines.Count(l => l.StartsWith("START:")));
             Assert.Equal(30, lines.Count(l => l.StartsWith("Subject: Bulk ")));
@@ -137,6 +154,53 @@ namespace EvvaVia.Tests
 
             // "OST -> EML" writes the same .eml files.
             Assert.Equal(emls, Files(Export("OST -> EML"), "*"));
+        }
+
+        [Fact]
+        public void ExportAsksForAnOutputFolderAndReportsAnUnusableOne()
+        {
+            string root = TestData.NewFolder("export-errors");
+            TestData.Mail(root, "a.msg", "A");
+            BrowseTests.OpenFolder(root);
+
+            ExportMSGOptions dialog = Start(null, "PST -> EML");
+            Assert.Equal("Please select the output folder.", Ui.AnswerMessageBox());
+            Ui.Do(() => Assert.Equal(0, Ui.Get<FastObjectListView>(dialog, "listLog").GetItemCount()));
+            Ui.Do(() => dialog.Close());
+
+            // A file where the output folder should be: the error is shown and OK can be used again.
+            dialog = Start(TestData.TextFile(root, "not-a-folder", ""), "PST -> EML");
+            Assert.StartsWith("Trial version", Ui.AnswerMessageBox());
+            Assert.DoesNotContain("Export completed", Ui.AnswerMessageBox());
+            Ui.Do(() =>
+            {
+                Button ok = Ui.Get<Button>(dialog, "btnOk");
+                Assert.True(ok.Enabled);
+                Assert.Equal("OK", ok.Text);
+                dialog.Close();
+            });
+        }
+
+        [Fact]
+        public void ClosingDuringAnExportStopsItAndReleasesTheStore()
+        {
+            string root = TestData.ManyFolders("export-close", 50);
+            BrowseTests.OpenFolder(root);
+            string output = TestData.NewFolder("export-close-out");
+            ExportMSGOptions dialog = Start(output, "PST -> MSG");
+            Assert.StartsWith("Trial version", Ui.AnswerMessageBox());
+
+            // Close once the first folder of 30 has begun: the store is written at once, with the
+            // messages exported so far, and no completion follows.
+            FastObjectListView log = Ui.Get<FastObjectListView>(dialog, "listLog");
+            Assert.True(SpinWait.SpinUntil(() => Ui.Call(() => log.GetItemCount()) >= 2, 60000));
+            Ui.Do(() => dialog.Close());
+            using (ZipArchive zip = Ui.WaitFor(() => OpenZip(Path.Combine(output, Path.GetFileName(root) + ".pst")), 10))
+            {
+                Assert.True(zip.Entries.Count(e => e.FullName.EndsWith(".msg")) < 31);
+            }
+            Thread.Sleep(1000);
+            Assert.False(Ui.Call(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm" && f.Visible)));
         }
 
         private static ZipArchive OpenZip(string path)

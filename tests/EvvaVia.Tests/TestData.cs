@@ -80,6 +80,25 @@ namespace EvvaVia.Tests
             return path;
         }
 
+        /// <summary>
+        /// A folder with one mail and the given number of subfolders of 30 copies of it each: more
+        /// than an export or upload finishes at once.
+        /// </summary>
+        public static string ManyFolders(string name, int folders)
+        {
+            string root = NewFolder(name);
+            string mail = Mail(root, "0.msg", "Many");
+            for (int folder = 1; folder <= folders; folder++)
+            {
+                string sub = Directory.CreateDirectory(Path.Combine(root, "F" + folder)).FullName;
+                for (int i = 0; i < 30; i++)
+                {
+                    File.Copy(mail, Path.Combine(sub, i + ".msg"));
+                }
+            }
+            return root;
+        }
+
         public static string TextFile(string folder, string fileName, string text)
         {
             string path = Path.Combine(folder, fileName);

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using MimeKit;
 using Welbelix;
 using Xunit;
 
@@ -76,6 +78,20 @@ namespace EvvaVia.Tests
                 Assert.Equal("Not Connected", Ui.Get<Label>(dialog, "lbl_001").Text);
                 Assert.True(Ui.Get<GroupBox>(dialog, "groupBox2").Enabled);
             });
+
+            // The other-version option signs in at the host the user typed.
+            Ui.Do(() =>
+            {
+                Ui.Get<RadioButton>(dialog, "rd_91").PerformClick();
+                TextBox host = Ui.Get<TextBox>(dialog, "txt_destination_username");
+                Assert.True(host.Enabled);
+                host.Text = "mail.example.com";
+                Ui.Get<ComboBox>(dialog, "cmb_destination_office365").SelectedItem = "Exchange2013";
+            });
+            Login(dialog, "nobody@example.com", "secret");
+            Assert.Contains("refused", Ui.AnswerMessageBox());
+            Ui.AnswerMessageBox();
+            Assert.Equal("https://mail.example.com/ews/Exchange.asmx", ((Microsoft.Exchange.WebServices.Data.ExchangeService)typeof(ExportOffice365).GetField("objExchangeService", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Url.ToString());
             Close(dialog);
             Assert.Equal(new[] { "user@example.com" }, Directory.GetFileSystemEntries(server).Select(Path.GetFileName));
             Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(server, "user@example.com")));
@@ -115,9 +131,13 @@ namespace EvvaVia.Tests
             Assert.Equal("IPF.Email", File.ReadAllText(Path.Combine(mailbox, "Archive", ".folderclass")));
             string[][] archive = Items(Path.Combine(mailbox, "Archive"));
             Assert.Equal(5, archive.Length);
-            // A mail keeps its subject and text body only.
-            Assert.Equal(new[] { "Item: EmailMessage", "BodyType: Text", "Body: Body of Hello mailbox", "ItemClass: IPM.Note", "Subject: Hello mailbox" },
-                archive.Single(item => item.Contains("Subject: Hello mailbox")).Where(line => line.Trim() != ""));
+            // A mail travels whole, as MIME: sender, recipients and both bodies.
+            MimeMessage mail = MimeMessage.Load(Directory.GetFiles(Path.Combine(mailbox, "Archive"), "*.eml").Single(f => File.ReadAllText(f).Contains("Subject: Hello mailbox")));
+            Assert.Equal("alice@example.com", mail.From.Mailboxes.Single().Address);
+            Assert.Equal("bob@example.com", mail.To.Mailboxes.Single().Address);
+            Assert.Equal("carol@example.com", mail.Cc.Mailboxes.Single().Address);
+            Assert.Equal("Body of Hello mailbox", mail.TextBody.Trim());
+            Assert.Contains("<p>Body of Hello mailbox</p>", mail.HtmlBody);
             Assert.Superset(new[] { "Item: Contact", "GivenName: Dana", "Surname: Contact", "JobTitle: Engineer", "Department: Research", "Body: Met at the fair",
                 "EmailAddresses[EmailAddress1]: Dana Contact <dana@example.com>", "PhoneNumbers[MobilePhone]: +1 555 0100", "PhysicalAddresses[Home]: 1 Main Street, Springfield" }.ToHashSet(),
                 archive.Single(item => item[0] == "Item: Contact").ToHashSet());
@@ -125,14 +145,59 @@ namespace EvvaVia.Tests
                 archive.Single(item => item[0] == "Item: Appointment").ToHashSet());
             Assert.Superset(new[] { "Item: Task", "Subject: Write report", "Body: Quarterly numbers" }.ToHashSet(),
                 archive.Single(item => item[0] == "Item: Task").ToHashSet());
-            // Any other class travels as the full message (MIME), written through the temp folder.
-            string[] post = archive.Single(item => !item[0].StartsWith("Item: "));
-            Assert.Contains("Subject: Posted note", post);
+            // Any other class travels as the full message (MIME) too.
+            Assert.Single(archive, item => item.Contains("Subject: Posted note"));
 
             // The trial stops at 30 messages in a folder.
             string[][] uploaded = Items(Path.Combine(mailbox, "Sub"));
             Assert.Equal(30, uploaded.Length);
             Assert.Equal(30, uploaded.Select(item => item.Single(line => line.StartsWith("Subject: Message "))).Distinct().Count());
+        }
+
+        private static int Uploaded(string mailbox)
+        {
+            return Directory.GetFiles(mailbox, "*.eml", SearchOption.AllDirectories).Length;
+        }
+
+        [Fact]
+        public void ExitDuringAnUploadStopsIt()
+        {
+            string mailbox = Path.Combine(NewServer(), "user@example.com");
+            BrowseTests.OpenFolder(TestData.ManyFolders("upload-exit", 50));
+            ExportOffice365 dialog = OpenDialog();
+            Login(dialog, "user@example.com", "secret");
+
+            // Exit once the first folder of 30 has begun: the message being saved then is the last.
+            Assert.True(SpinWait.SpinUntil(() => Uploaded(mailbox) >= 2, 60000));
+            Close(dialog);
+            int uploaded = Uploaded(mailbox);
+            Thread.Sleep(1000);
+            Assert.InRange(Uploaded(mailbox), uploaded, uploaded + 1);
+            Assert.False(Ui.Call(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm" && f.Visible)));
+        }
+
+        [Fact]
+        public void MessagesTheServerRejectsAreNotCountedAsSaved()
+        {
+            string mailbox = Path.Combine(NewServer(), "user@example.com");
+            string root = TestData.NewFolder("upload-rejected");
+            for (int i = 1; i <= 30; i++)
+            {
+                TestData.Mail(root, i + ".msg", "Message " + i);
+            }
+            BrowseTests.OpenFolder(root);
+            ExportOffice365 dialog = OpenDialog();
+            Login(dialog, "user@example.com", "secret");
+
+            // The folder is taken away on the server as soon as it is made: later saves into it fail.
+            string archive = Path.Combine(mailbox, "Archive");
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(archive, ".folderclass")), 60000));
+            Directory.Move(archive, archive + "-moved");
+            Assert.Equal("The export has been completed.", Ui.AnswerMessageBox());
+            int saved = Directory.GetFiles(archive + "-moved", "*.eml").Length;
+            Assert.True(saved < 30);
+            Ui.Do(() => Assert.Equal(saved.ToString(), Ui.Get<FastObjectListView>(dialog, "objectListView1").Items[0].SubItems[2].Text));
+            Close(dialog);
         }
     }
 }
