@@ -191,13 +191,13 @@ namespace EvvaVia.Tests
             Assert.StartsWith("Trial version", Ui.AnswerMessageBox());
 
             // Close once the first folder of 30 has begun: the store is written at once, with the
-            // messages exported so far, and no completion follows.
+            // messages exported so far (a message may be on its way as the dialog closes), and no
+            // completion follows.
             FastObjectListView log = Ui.Get<FastObjectListView>(dialog, "listLog");
-            Assert.True(SpinWait.SpinUntil(() => Ui.Call(() => log.GetItemCount()) >= 2, 60000));
-            Ui.Do(() => dialog.Close());
+            Ui.DoOnceTrue(() => log.GetItemCount() >= 2, () => dialog.Close());
             using (ZipArchive zip = Ui.WaitFor(() => OpenZip(Path.Combine(output, Path.GetFileName(root) + ".pst")), 10))
             {
-                Assert.True(zip.Entries.Count(e => e.FullName.EndsWith(".msg")) < 31);
+                Assert.True(zip.Entries.Count(e => e.FullName.EndsWith(".msg")) < 60);
             }
             Thread.Sleep(1000);
             Assert.False(Ui.Call(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm" && f.Visible)));

@@ -20,30 +20,66 @@ namespace EvvaVia.Tests
 
         public static EvvaVia Main => main.Value;
 
+        /// <summary>
+        /// A hidden control of the UI thread through which tests call it: the main window's own
+        /// handle is made anew at times while modal windows come and go.
+        /// </summary>
+        private static Control invoker;
+
+        private static Control Invoker => main.Value != null ? invoker : null;
+
         private static EvvaVia Start()
         {
             MethodInfo entry = typeof(EvvaVia).Assembly.GetType("Launcher.Bootstrapper").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
             Thread thread = new Thread(() => entry.Invoke(null, null)) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            return Poll(() => Application.OpenForms.OfType<EvvaVia>().FirstOrDefault(f => f.IsHandleCreated && f.Visible), 180);
+            EvvaVia form = Poll(() => Application.OpenForms.OfType<EvvaVia>().FirstOrDefault(f => f.IsHandleCreated && f.Visible), 180);
+            invoker = (Control)form.Invoke(new Func<Control>(() =>
+            {
+                Control control = new Control();
+                control.CreateControl();
+                return control;
+            }));
+            return form;
         }
 
         /// <summary>Runs the action on the program's UI thread and waits for it.</summary>
         public static void Do(Action action)
         {
-            Main.Invoke(action);
+            Invoker.Invoke(action);
         }
 
         public static T Call<T>(Func<T> func)
         {
-            return (T)Main.Invoke(func);
+            return (T)Invoker.Invoke(func);
         }
 
         /// <summary>Runs the action on the UI thread without waiting: for actions that open a modal window.</summary>
         public static void Post(Action action)
         {
-            Main.BeginInvoke(action);
+            Invoker.BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// Runs the action on the UI thread once the condition holds, pumping the thread's messages
+        /// (the program's progress updates) until then, so that none of them comes in between.
+        /// </summary>
+        public static void DoOnceTrue(Func<bool> condition, Action action, int seconds = 60)
+        {
+            Do(() =>
+            {
+                DateTime end = DateTime.Now.AddSeconds(seconds);
+                while (!condition())
+                {
+                    if (DateTime.Now > end)
+                    {
+                        throw new TimeoutException("Nothing came within " + seconds + " s.");
+                    }
+                    Application.DoEvents();
+                }
+                action();
+            });
         }
 
         /// <summary>Asks the UI thread until the probe gives a value (not null, not false).</summary>
@@ -59,16 +95,17 @@ namespace EvvaVia.Tests
 
         /// <summary>
         /// Waits for a message box, answers it, waits until it is gone (the next one may follow at
-        /// once) and gives its text.
+        /// once) and gives its text. The box is answered on its own thread: the program shows some
+        /// from its workers.
         /// </summary>
         public static string AnswerMessageBox(DialogResult answer = DialogResult.OK, int seconds = 60)
         {
             Form box = WaitFor(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible), seconds);
-            string text = Call(() =>
+            string text = (string)box.Invoke(new Func<string>(() =>
             {
                 box.DialogResult = answer;
                 return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-            });
+            }));
             WaitFor(() => !box.Visible, seconds);
             return text;
         }

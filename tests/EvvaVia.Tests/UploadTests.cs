@@ -38,6 +38,16 @@ namespace EvvaVia.Tests
             Ui.Post(() => Ui.Get<Button>(dialog, "btn_office365_login").PerformClick());
         }
 
+        /// <summary>
+        /// Waits until the login has gone through and the upload has been started, asking without a
+        /// pause, so that the upload has not gone far yet.
+        /// </summary>
+        private static void WaitForUpload(ExportOffice365 dialog)
+        {
+            GroupBox login = Ui.Get<GroupBox>(dialog, "groupBox2");
+            Assert.True(SpinWait.SpinUntil(() => !Ui.Call(() => login.Enabled), 60000));
+        }
+
         private static void Close(ExportOffice365 dialog)
         {
             Ui.Do(() => Ui.Get<Button>(dialog, "lbl_test_connection").PerformClick());
@@ -166,10 +176,11 @@ namespace EvvaVia.Tests
             BrowseTests.OpenFolder(TestData.ManyFolders("upload-exit", 50));
             ExportOffice365 dialog = OpenDialog();
             Login(dialog, "user@example.com", "secret");
+            WaitForUpload(dialog);
 
             // Exit once the first folder of 30 has begun: the message being saved then is the last.
-            Assert.True(SpinWait.SpinUntil(() => Uploaded(mailbox) >= 2, 60000));
-            Close(dialog);
+            Ui.DoOnceTrue(() => Uploaded(mailbox) >= 2, () => Ui.Get<Button>(dialog, "lbl_test_connection").PerformClick());
+            Ui.WaitFor(() => !dialog.Visible);
             int uploaded = Uploaded(mailbox);
             Thread.Sleep(1000);
             Assert.InRange(Uploaded(mailbox), uploaded, uploaded + 1);
@@ -188,11 +199,11 @@ namespace EvvaVia.Tests
             BrowseTests.OpenFolder(root);
             ExportOffice365 dialog = OpenDialog();
             Login(dialog, "user@example.com", "secret");
+            WaitForUpload(dialog);
 
             // The folder is taken away on the server as soon as it is made: later saves into it fail.
             string archive = Path.Combine(mailbox, "Archive");
-            Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(archive, ".folderclass")), 60000));
-            Directory.Move(archive, archive + "-moved");
+            Ui.DoOnceTrue(() => File.Exists(Path.Combine(archive, ".folderclass")), () => Directory.Move(archive, archive + "-moved"));
             Assert.Equal("The export has been completed.", Ui.AnswerMessageBox());
             int saved = Directory.GetFiles(archive + "-moved", "*.eml").Length;
             Assert.True(saved < 30);
