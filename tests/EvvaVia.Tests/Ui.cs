@@ -26,7 +26,14 @@ namespace EvvaVia.Tests
         /// </summary>
         private static Control invoker;
 
-        private static Control Invoker => main.Value != null ? invoker : null;
+        private static Control Invoker
+        {
+            get
+            {
+                _ = Main; // starts the program, and with it the invoker, once
+                return invoker;
+            }
+        }
 
         private static EvvaVia Start()
         {
