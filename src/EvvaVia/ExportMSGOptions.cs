@@ -2098,7 +2098,7 @@ namespace EvvaVia
                  @"(<( )*(/)( )*span( )*>)", string.Empty,
                  System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
-            // Only these named and numeric entities are decoded. Others stay as written.
+            // These named entities are decoded, and every numeric one by its code; other named ones stay.
             result = System.Text.RegularExpressions.Regex.Replace(result,
                  @"&nbsp;", " ",
                  System.Text.RegularExpressions.RegexOptions.IgnoreCase);
@@ -2154,15 +2154,8 @@ namespace EvvaVia
 
             string numbers = @"(\d+)";
 
-            for (int i = 0; i < result.Length; i++)
-            {
-                result = result.Replace(AllChars, "'");
-                result = result.Replace(numbers, ";");
-
-                AllChars += "\r";
-                numbers += "\t";
-
-            }
+            result = System.Text.RegularExpressions.Regex.Replace(result, AllChars + numbers + ";",
+                m => System.Net.WebUtility.HtmlDecode(m.Value));
 
             return result;
         }

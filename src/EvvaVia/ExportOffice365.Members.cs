@@ -318,7 +318,7 @@ namespace EvvaVia
         /// Walks the path one segment at a time, starting from the mailbox's message root. An
         /// existing child with the same display name is reused; otherwise a child is created with a
         /// folder class derived from folderType. Returns the deepest folder reached, or null if
-        /// binding the root fails.
+        /// binding the root or listing or creating a segment fails.
         /// </summary>
         private Folder CreateFolderPath(string longFolderPath, string folderType)
         {
@@ -427,6 +427,7 @@ namespace EvvaVia
                             }
                             catch (Exception ex)
                             {
+                                throw;
                             }
                         }
                     }
@@ -464,7 +465,7 @@ namespace EvvaVia
 
         /// <summary>
         /// Chooses a save routine by message class, and any class not listed is saved as a full
-        /// MIME mail. When rootFolder is null, nothing is saved and no error is reported.
+        /// MIME mail. When rootFolder is null, nothing is saved and the caller gets an error.
         /// </summary>
         private void SaveToExchange(string messageClass, MapiMessage mm)
         {
@@ -503,6 +504,10 @@ namespace EvvaVia
                     {
                         throw;
                     }
+                }
+                else
+                {
+                    throw new ArgumentNullException(nameof(rootFolder));
                 }
             }
             catch
