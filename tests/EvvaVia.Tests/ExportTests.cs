@@ -200,7 +200,7 @@ namespace EvvaVia.Tests
                 Assert.True(zip.Entries.Count(e => e.FullName.EndsWith(".msg")) < 60);
             }
             Thread.Sleep(1000);
-            Assert.False(Ui.Call(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm" && f.Visible)));
+            Assert.Null(Ui.Call(Ui.ShownMessageBox));
         }
 
         private static ZipArchive OpenZip(string path)

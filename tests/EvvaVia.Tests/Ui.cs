@@ -100,6 +100,12 @@ namespace EvvaVia.Tests
             return WaitFor(() => Application.OpenForms.OfType<TForm>().LastOrDefault(f => f.Visible));
         }
 
+        /// <summary>The message box on screen, if any; asked on the UI thread.</summary>
+        public static Form ShownMessageBox()
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+        }
+
         /// <summary>
         /// Waits for a message box, answers it, waits until it is gone (the next one may follow at
         /// once) and gives its text. The box is answered on its own thread: the program shows some
@@ -107,7 +113,7 @@ namespace EvvaVia.Tests
         /// </summary>
         public static string AnswerMessageBox(DialogResult answer = DialogResult.OK, int seconds = 60)
         {
-            Form box = WaitFor(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible), seconds);
+            Form box = WaitFor(ShownMessageBox, seconds);
             string text = (string)box.Invoke(new Func<string>(() =>
             {
                 box.DialogResult = answer;

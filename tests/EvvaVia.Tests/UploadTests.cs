@@ -184,7 +184,7 @@ namespace EvvaVia.Tests
             int uploaded = Uploaded(mailbox);
             Thread.Sleep(1000);
             Assert.InRange(Uploaded(mailbox), uploaded, uploaded + 1);
-            Assert.False(Ui.Call(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm" && f.Visible)));
+            Assert.Null(Ui.Call(Ui.ShownMessageBox));
         }
 
         [Fact]
