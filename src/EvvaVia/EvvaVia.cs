@@ -2048,9 +2048,9 @@ namespace EvvaVia
         {
             LicenseDialog dlg = new LicenseDialog();
             dlg.StartPosition = FormStartPosition.CenterParent;
-            dlg.pmvdFldM6K(pd);
-            dlg.Wm0dNI39DW(lc);
-            dlg.qYod4QGA8H(mailClient);
+            dlg.SetProduct(pd);
+            dlg.SetLicense(lc);
+            dlg.SetEdition(mailClient);
             dlg.FormClosed += delegate { };
             dlg.ShowDialog();
         }

@@ -25,13 +25,13 @@ namespace EvvaVia
             this.InitializeComponent();
         }
 
-        public void pmvdFldM6K(Product product)
+        public void SetProduct(Product product)
         {
             this.lblTitle.Text = product?.pd_title;
             this.lblVersion.Text = product?.pd_version;
         }
 
-        public void Wm0dNI39DW(Lisense license)
+        public void SetLicense(Lisense license)
         {
             this.lblPlan.Text = license?.Plan;
             this.lblEmail.Text = license?.email_id;
@@ -41,7 +41,7 @@ namespace EvvaVia
             this.lblStatus.Text = license?.STATUS;
         }
 
-        public void qYod4QGA8H(string edition)
+        public void SetEdition(string edition)
         {
             this.lblEdition.Text = edition;
         }
