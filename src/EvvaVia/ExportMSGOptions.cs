@@ -18,11 +18,11 @@ namespace EvvaVia
     /// <summary>
     /// Dialog that converts the ticked folders of saved .msg files into one storage file,
     /// per-message .eml/.vcf/.ics files, or one combined text file per folder, chosen by
-    /// btnSaveAction.
+    /// exportAction.
     /// </summary>
     public class ExportMSGOptions : Form
     {
-        private string btnSaveAction;
+        private string exportAction;
         private string SelectedPath;
         private Mime mime;
         private Thread activeThread;
@@ -79,13 +79,13 @@ namespace EvvaVia
             this.InitializeComponent();
             // Default action until the combo box picks one; the Load handler selects "PST -> MSG",
             // which sets the same value again.
-            this.btnSaveAction = "MSG";
+            this.exportAction = "MSG";
             this.PSTStoreName = "";
         }
 
         private void PstToMsgOption_Click(object sender, System.EventArgs e)
         {
-            this.btnSaveAction = "EML";
+            this.exportAction = "EML";
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace EvvaVia
             try
             {
                 this.closeClick = 0;
-                if (this.btnSaveAction != "" && this.btnOk.Text == "OK")
+                if (this.exportAction != "" && this.btnOk.Text == "OK")
                 {
                     if (string.IsNullOrEmpty(this.SelectedPath))
                     {
@@ -133,7 +133,7 @@ namespace EvvaVia
         }
 
         /// <summary>
-        /// Worker-thread body of the export. Each branch below runs only when btnSaveAction holds
+        /// Worker-thread body of the export. Each branch below runs only when exportAction holds
         /// its exact value, so an action with no matching branch writes nothing and still reports
         /// completion. An exception escaping a branch skips the completion message: the store is
         /// released and the error shown. Cancelling or closing the dialog stops the export at the
@@ -162,7 +162,7 @@ namespace EvvaVia
 
                 // All ticked folders go into one storage file, created or opened once before the
                 // loop.
-                if (this.btnSaveAction == "MSG")
+                if (this.exportAction == "MSG")
                 {
                     this.CreatePST(this.getPSTPath(this.PSTStoreName), this.DestinationStoreName);
                     foreach (clsFolderList folder in this.FolderList)
@@ -207,12 +207,11 @@ namespace EvvaVia
                             // folder of C:\Mail\Inbox\Sub give \Inbox\Sub. The first entry itself
                             // gives an empty string.
                             string SelectedFolderPath = FolderList[0].TreeNode.FullPath;
-                            string SelectedExportPath = folder.TreeNode.FullPath;
-                            string exportFolder = SelectedExportPath.Replace(SelectedFolderPath, "");
+                            string exportFolder = folder.TreeNode.FullPath.Replace(SelectedFolderPath, "");
                             // AddFolder must run first so missing folders are created with a
                             // folder type; initFolder then only walks the existing path and stores
                             // the target in PSTfolder.
-                            AddFolder((exportFolder), "");
+                            AddFolder(exportFolder, "");
                             initFolder(exportFolder);
 
 
@@ -230,19 +229,18 @@ namespace EvvaVia
                                         this.lblProgress.Invoke(new MethodInvoker(delegate
                                         {
                                             this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                         }));
                                     }
                                     else
                                     {
                                         this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                     }
                                     if (dir.GetFiles().Count() > 0)
                                     {
                                         int count = 0;
 
-                                        int Total = dir.GetFiles().Count();
 
                                         foreach (var file in dir.GetFiles())
                                         {
@@ -275,11 +273,11 @@ namespace EvvaVia
                                                 // silently, and the loop moves on to the next file.
                                                 try
                                                 {
-                                                    Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
+                                                    Aspose.Email.Mapi.MapiMessage message = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
-                                                    string subject = files.Subject;
+                                                    string subject = message.Subject;
 
-                                                    PSTfolder.AddMessage(files);
+                                                    PSTfolder.AddMessage(message);
 
                                                     item.loaded_message_count = count;
                                                     item.saved_message_count = count;
@@ -341,7 +339,7 @@ namespace EvvaVia
                 }
                 // Writes one .eml per message into a copy of the folder tree under the chosen
                 // output path. For example, \Inbox\Sub goes to <output>\Inbox\Sub.
-                if (this.btnSaveAction == "EML" || this.btnSaveAction == "EML_OST")
+                if (this.exportAction == "EML" || this.exportAction == "EML_OST")
                 {
                     foreach (clsFolderList folder in this.FolderList)
                     {
@@ -378,8 +376,7 @@ namespace EvvaVia
 
 
                             string SelectedFolderPath = FolderList[0].TreeNode.FullPath;
-                            string SelectedExportPath = folder.TreeNode.FullPath;
-                            string exportFolder = SelectedExportPath.Replace(SelectedFolderPath, "");
+                            string exportFolder = folder.TreeNode.FullPath.Replace(SelectedFolderPath, "");
 
                             string foldername = this.SelectedPath + exportFolder;
                             // CreateDirectory does nothing if the folder already exists, so
@@ -400,19 +397,18 @@ namespace EvvaVia
                                         this.lblProgress.Invoke(new MethodInvoker(delegate
                                         {
                                             this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                         }));
                                     }
                                     else
                                     {
                                         this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                     }
                                     if (dir.GetFiles().Count() > 0)
                                     {
                                         int count = 0;
 
-                                        int Total = dir.GetFiles().Count();
 
                                         foreach (var file in dir.GetFiles())
                                         {
@@ -444,11 +440,11 @@ namespace EvvaVia
                                                     filepath = filepath + "\\" + file.Name;
                                                     filepath = Path.ChangeExtension(filepath, ".eml");
 
-                                                    Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
+                                                    Aspose.Email.Mapi.MapiMessage message = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
-                                                    string subject = files.Subject;
+                                                    string subject = message.Subject;
 
-                                                    files.Save(filepath, Aspose.Email.SaveOptions.DefaultEml);
+                                                    message.Save(filepath, Aspose.Email.SaveOptions.DefaultEml);
 
 
                                                     item.loaded_message_count = count;
@@ -509,7 +505,7 @@ namespace EvvaVia
                     }
                 }
                 // Writes vCards. Only messages that convert to a contact produce a file.
-                if (this.btnSaveAction == "VCF")
+                if (this.exportAction == "VCF")
                 {
                     foreach (clsFolderList folder in this.FolderList)
                     {
@@ -547,8 +543,7 @@ namespace EvvaVia
 
 
                             string SelectedFolderPath = FolderList[0].TreeNode.FullPath;
-                            string SelectedExportPath = folder.TreeNode.FullPath;
-                            string exportFolder = SelectedExportPath.Replace(SelectedFolderPath, "");
+                            string exportFolder = folder.TreeNode.FullPath.Replace(SelectedFolderPath, "");
 
                             string foldername = this.SelectedPath + exportFolder;
 
@@ -568,19 +563,18 @@ namespace EvvaVia
                                         this.lblProgress.Invoke(new MethodInvoker(delegate
                                         {
                                             this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                         }));
                                     }
                                     else
                                     {
                                         this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                     }
                                     if (dir.GetFiles().Count() > 0)
                                     {
                                         int count = 0;
 
-                                        int Total = dir.GetFiles().Count();
 
                                         foreach (var file in dir.GetFiles())
                                         {
@@ -609,20 +603,18 @@ namespace EvvaVia
                                                     filepath = filepath + "\\" + file.Name;
                                                     filepath = Path.ChangeExtension(filepath, ".vcf");
 
-                                                    Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
+                                                    Aspose.Email.Mapi.MapiMessage message = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
-                                                    string subject = files.Subject;
+                                                    string subject = message.Subject;
 
                                                     try
                                                     {
-                                                        Aspose.Email.Mapi.MapiContact files_vcf = new MapiContact();
-
                                                         // For items that are not contacts the cast throws.
                                                         // The inner catch swallows it, so the progress row
                                                         // still advances for that message.
-                                                        files_vcf = (Aspose.Email.Mapi.MapiContact)files.ToMapiMessageItem();
+                                                        Aspose.Email.Mapi.MapiContact contact = (Aspose.Email.Mapi.MapiContact)message.ToMapiMessageItem();
 
-                                                        files_vcf.Save(filepath, Aspose.Email.Mapi.ContactSaveFormat.VCard);
+                                                        contact.Save(filepath, Aspose.Email.Mapi.ContactSaveFormat.VCard);
                                                     }
                                                     catch
                                                     {
@@ -687,7 +679,7 @@ namespace EvvaVia
                 }
                 // Calendar export, for both ICS actions: only messages that convert to a calendar
                 // item produce an .ics file; others are skipped by the inner catch but still counted.
-                if (this.btnSaveAction == "ICS_OST" || this.btnSaveAction == "ICS")
+                if (this.exportAction == "ICS_OST" || this.exportAction == "ICS")
                 {
                     foreach (clsFolderList folder in this.FolderList)
                     {
@@ -725,8 +717,7 @@ namespace EvvaVia
 
 
                             string SelectedFolderPath = FolderList[0].TreeNode.FullPath;
-                            string SelectedExportPath = folder.TreeNode.FullPath;
-                            string exportFolder = SelectedExportPath.Replace(SelectedFolderPath, "");
+                            string exportFolder = folder.TreeNode.FullPath.Replace(SelectedFolderPath, "");
 
                             string foldername = this.SelectedPath + exportFolder;
 
@@ -746,19 +737,18 @@ namespace EvvaVia
                                         this.lblProgress.Invoke(new MethodInvoker(delegate
                                         {
                                             this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                         }));
                                     }
                                     else
                                     {
                                         this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                     }
                                     if (dir.GetFiles().Count() > 0)
                                     {
                                         int count = 0;
 
-                                        int Total = dir.GetFiles().Count();
 
                                         foreach (var file in dir.GetFiles())
                                         {
@@ -787,17 +777,15 @@ namespace EvvaVia
                                                     filepath = filepath + "\\" + file.Name;
                                                     filepath = Path.ChangeExtension(filepath, ".ics");
 
-                                                    Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
+                                                    Aspose.Email.Mapi.MapiMessage message = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
-                                                    string subject = files.Subject;
+                                                    string subject = message.Subject;
 
                                                     try
                                                     {
-                                                        Aspose.Email.Mapi.MapiCalendar files_ics = new MapiCalendar();
+                                                        Aspose.Email.Mapi.MapiCalendar calendar = (Aspose.Email.Mapi.MapiCalendar)message.ToMapiMessageItem();
 
-                                                        files_ics = (Aspose.Email.Mapi.MapiCalendar)files.ToMapiMessageItem();
-
-                                                        files_ics.Save(filepath, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
+                                                        calendar.Save(filepath, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
                                                     }
                                                     catch
                                                     {
@@ -863,7 +851,7 @@ namespace EvvaVia
                 // The "ICS" action also writes one text file per folder, named after the folder with
                 // a .csv extension (the root node's text is a full path, hence GetFileName). Each
                 // message is converted to EML and appended in full.
-                if (this.btnSaveAction == "ICS")
+                if (this.exportAction == "ICS")
                 {
                     foreach (clsFolderList folder in this.FolderList)
                     {
@@ -900,8 +888,7 @@ namespace EvvaVia
 
 
                             string SelectedFolderPath = FolderList[0].TreeNode.FullPath;
-                            string SelectedExportPath = folder.TreeNode.FullPath;
-                            string exportFolder = SelectedExportPath.Replace(SelectedFolderPath, "");
+                            string exportFolder = folder.TreeNode.FullPath.Replace(SelectedFolderPath, "");
 
                             string foldername = this.SelectedPath + exportFolder;
                             System.IO.Directory.CreateDirectory(foldername);
@@ -909,14 +896,14 @@ namespace EvvaVia
 
                             // Create a list of Enteries in the folder.
 
-                            StreamWriter file1 = null;
+                            StreamWriter folderWriter = null;
                             try
                             {
                                 string filepath = foldername + "\\" + Path.GetFileName(folder.TreeNode.Text) + ".csv";
 
                                 // One writer per folder, open for the whole loop and closed on every
                                 // path by the finally below.
-                                file1 = new System.IO.StreamWriter(filepath);
+                                folderWriter = new System.IO.StreamWriter(filepath);
 
 
                                 DirectoryInfo dir = new DirectoryInfo(folder.TreeNode.FullPath);
@@ -928,20 +915,19 @@ namespace EvvaVia
                                         this.lblProgress.Invoke(new MethodInvoker(delegate
                                         {
                                             this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                            this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                         }));
                                     }
                                     else
                                     {
                                         this.progressBarPst.Maximum = dir.GetFiles().Count();
-                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath.ToString();
+                                        this.lblProgress.Text = "Exporting from folder :" + folder.TreeNode.FullPath;
                                     }
                                     if (dir.GetFiles().Count() > 0)
                                     {
                                         int count = 0;
 
 
-                                        int Total = dir.GetFiles().Count();
                                         foreach (var file in dir.GetFiles())
                                         {
                                             if (this.closeClick == 1)
@@ -975,12 +961,12 @@ namespace EvvaVia
                                                     // deleted before the next message.
                                                     tempPath = tempPath + "\\" + file.Name;
                                                     tempPath = Path.ChangeExtension(tempPath, ".eml");
-                                                    Aspose.Email.Mapi.MapiMessage files = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
+                                                    Aspose.Email.Mapi.MapiMessage message = Aspose.Email.Mapi.MapiMessage.FromFile(file.FullName);
 
-                                                    string subject = files.Subject;
+                                                    string subject = message.Subject;
 
 
-                                                    files.Save(tempPath, Aspose.Email.SaveOptions.DefaultEml);
+                                                    message.Save(tempPath, Aspose.Email.SaveOptions.DefaultEml);
 
 
 
@@ -989,18 +975,16 @@ namespace EvvaVia
                                                     // Each message is preceded by a line "START:" plus
                                                     // the local time, which marks where one message ends
                                                     // and the next begins in the combined file.
-                                                    string emailbody = "START:" + System.DateTime.Now.ToString();
+                                                    string startLine = "START:" + System.DateTime.Now.ToString();
 
                                                     StreamReader sr = new StreamReader(tempPath);
-                                                    String line;
-
-                                                    line = sr.ReadToEnd();
+                                                    string emlText = sr.ReadToEnd();
                                                     sr.Close();
 
-                                                    file1.Write(emailbody);
-                                                    file1.WriteLine();
-                                                    file1.Write(line);
-                                                    file1.WriteLine();
+                                                    folderWriter.Write(startLine);
+                                                    folderWriter.WriteLine();
+                                                    folderWriter.Write(emlText);
+                                                    folderWriter.WriteLine();
 
                                                     // The temp .eml is removed only after its text has
                                                     // been copied into the folder file.
@@ -1055,14 +1039,14 @@ namespace EvvaVia
                                     }
                                 }
 
-                                file1.Close();
+                                folderWriter.Close();
                             }
                             catch 
                             {
                             }
                             finally
                             {
-                                file1?.Close();
+                                folderWriter?.Close();
                             }
 
 
@@ -1310,7 +1294,6 @@ namespace EvvaVia
 
                 }
 
-                DateTime temp2 = tempmime.MainEntity.Date;
 
 
                 // Both times come from the main entity only, whatever the child entities carry.
@@ -1499,7 +1482,7 @@ namespace EvvaVia
             {
                 FolderType = "Deleted";
             }
-            else if (FolderType == "Draft" || FolderType == "Draft")
+            else if (FolderType == "Draft")
             {
                 FolderType = "Draft";
             }
@@ -1620,9 +1603,7 @@ namespace EvvaVia
                                     if (split_total > 1)
                                     {
                                         email_address_to = split_email[0];
-                                        string email_name_temp_to = split_email[1];
-                                        string email_name_isdel_to = email_name_temp_to.Replace(Environment.NewLine, " ");
-                                        email_name_to = email_name_isdel_to;
+                                        email_name_to = split_email[1].Replace(Environment.NewLine, " ");
                                     }
 
                                     if (email_address_to == email_name_to)
@@ -1678,9 +1659,7 @@ namespace EvvaVia
                                     if (split_total > 1)
                                     {
                                         email_address_from = split_email[0];
-                                        string email_name_temp_from = split_email[1];
-                                        string email_name_isdel_from = email_name_temp_from.Replace(Environment.NewLine, " ");
-                                        email_name_from = email_name_isdel_from;
+                                        email_name_from = split_email[1].Replace(Environment.NewLine, " ");
 
                                     }
 
@@ -1739,9 +1718,7 @@ namespace EvvaVia
                                     if (split_total > 1)
                                     {
                                         email_address_to = split_email[0];
-                                        string email_name_temp_to = split_email[1];
-                                        string email_name_isdel_to = email_name_temp_to.Replace(Environment.NewLine, " ");
-                                        email_name_to = email_name_isdel_to;
+                                        email_name_to = split_email[1].Replace(Environment.NewLine, " ");
 
                                     }
 
@@ -1801,9 +1778,7 @@ namespace EvvaVia
                                     if (split_total > 1)
                                     {
                                         email_address_to = split_email[0];
-                                        string email_name_temp_to = split_email[1];
-                                        string email_name_isdel_to = email_name_temp_to.Replace(Environment.NewLine, " ");
-                                        email_name_to = email_name_isdel_to;
+                                        email_name_to = split_email[1].Replace(Environment.NewLine, " ");
 
                                     }
 
@@ -1926,7 +1901,6 @@ namespace EvvaVia
             StreamReader sr;
             string strtemp = "";
             char chi;
-            int i = 0;
 
 
             sr = new StreamReader(filepath, System.Text.Encoding.UTF8, true); // open the file
@@ -1945,8 +1919,6 @@ namespace EvvaVia
                     strtemp += chi;
                 }
 
-
-                i++;
             }
             while (!sr.EndOfStream);
 
@@ -2150,11 +2122,7 @@ namespace EvvaVia
 
 
 
-            string AllChars = "&#";
-
-            string numbers = @"(\d+)";
-
-            result = System.Text.RegularExpressions.Regex.Replace(result, AllChars + numbers + ";",
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"&#(\d+);",
                 m => System.Net.WebUtility.HtmlDecode(m.Value));
 
             return result;
@@ -2188,8 +2156,6 @@ namespace EvvaVia
         {
             if (cellValue == null)
                 return "SENT HOURS DELETE";
-
-            Type t = cellValue.GetType();
 
             return ((object[])cellValue)[0].ToString();
         }
@@ -2253,9 +2219,7 @@ namespace EvvaVia
             string PSTPath = this.SelectedPath + "\\" + this.DestinationStoreName + ".pst";
             if (System.IO.File.Exists(PSTPath))
             {
-                string dateString;
-                DateTime dt = DateTime.Now;
-                dateString = dt.ToString();
+                string dateString = DateTime.Now.ToString();
                 dateString = dateString.Replace(":", "");
                 dateString = dateString.Replace("\\", "");
                 dateString = dateString.Replace("/", "");
@@ -2274,7 +2238,7 @@ namespace EvvaVia
                 this.closeClick = 1;
                 try
                 {
-                    if (this.activeThread.ThreadState.ToString() == ThreadState.Running.ToString() && this.activeThread != null)
+                    if (this.activeThread.ThreadState == ThreadState.Running && this.activeThread != null)
                     {
                         this.activeThread.Suspend();
                         this.exportThread = null;
@@ -2293,7 +2257,7 @@ namespace EvvaVia
             this.closeClick = 1;
             try
             {
-                if (this.activeThread.ThreadState.ToString() == ThreadState.Running.ToString() && this.activeThread != null)
+                if (this.activeThread.ThreadState == ThreadState.Running && this.activeThread != null)
                 {
                     this.activeThread.Suspend();
                     this.exportThread = null;
@@ -2316,45 +2280,45 @@ namespace EvvaVia
                 return;
             if (this.selectAction.Text == "PST -> MSG")
             {
-                this.btnSaveAction = "MSG";
+                this.exportAction = "MSG";
                 return;
             }
             if (this.selectAction.Text == "PST -> EML")
             {
-                this.btnSaveAction = "EML";
+                this.exportAction = "EML";
                 return;
             }
             if (this.selectAction.Text == "PST -> VCF")
             {
-                this.btnSaveAction = "VCF";
+                this.exportAction = "VCF";
                 return;
             }
             if (this.selectAction.Text == "PST -> ICS")
             {
-                this.btnSaveAction = "ICS";
+                this.exportAction = "ICS";
                 return;
             }
             if (this.selectAction.Text == "OST -> MSG")
             {
-                this.btnSaveAction = "MSG_OST";
+                this.exportAction = "MSG_OST";
                 return;
             }
             if (this.selectAction.Text == "OST -> EML")
             {
-                this.btnSaveAction = "EML_OST";
+                this.exportAction = "EML_OST";
                 return;
             }
             if (this.selectAction.Text == "OST -> ICS")
             {
-                this.btnSaveAction = "ICS_OST";
+                this.exportAction = "ICS_OST";
                 return;
             }
-            this.btnSaveAction = "MSG";
+            this.exportAction = "MSG";
         }
 
         private void ExportMSGOptions_Load(object sender, System.EventArgs e)
         {
-            // Selecting the item here fires SelectedIndexChanged, which sets btnSaveAction to
+            // Selecting the item here fires SelectedIndexChanged, which sets exportAction to
             // match the visible choice.
             int itemNo = this.selectAction.FindString("PST -> MSG");
             this.selectAction.SelectedIndex = itemNo;
