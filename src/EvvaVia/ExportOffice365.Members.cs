@@ -17,12 +17,12 @@ namespace EvvaVia
 {
     public partial class ExportOffice365 : Form
     {
-        private Button btn_Export_Office365;
+        private Button btn_exit;
         private ProgressBar progressBar1;
         private Label lbl_Progress;
         private FolderBrowserDialog folderBrowserDialog1;
         private Label lbl_version;
-        private Label lbl_revision;
+        private Label lbl_log;
         private FastObjectListView objectListView1;
         private OLVColumn olvColumn1;
         private OLVColumn olvColumn2;
@@ -31,17 +31,17 @@ namespace EvvaVia
         private GroupBox groupBox2;
         private Label label6;
         private ComboBox cmb_destination_office365;
-        private TextBox txt_destination_username;
+        private TextBox txt_destination_domain;
         private Label Label1;
-        private RadioButton rd_91;
-        private RadioButton rd_92;
-        private TextBox txt_bmailaddress;
-        private TextBox txt_domain;
+        private RadioButton rd_another_version;
+        private RadioButton rd_office365;
+        private TextBox txt_user_password;
+        private TextBox txt_user_email;
         private Label Label5;
         private Label Label4;
         private Button btn_office365_login;
-        private Label lbl_001;
-        private Label lbl_0011;
+        private Label lbl_connection_status;
+        private Label lbl_not_connected;
         private string sTraceFile;
         private string Exchange2013_URL;
         private Mime message;
@@ -61,14 +61,14 @@ namespace EvvaVia
         private string logFileName;
         private string loginuser;
         private string loginpassword;
-        private string destinationusername;
-        private string destinationuserpassword;
+        private string destinationversion;
+        private string destinationhost;
         private bool retVal = false;
         private Folder rootFolder;
         private List<savingLogProgress> logListData = null;
         private savingLogProgress savingLog = null;
 
-        private Button lbl_test_connection;
+        private Button btn_close;
         public Product ProductInfo { get; set; }
         public string SERVER { get; set; }
         public TreeView treeView { get; set; }
@@ -89,8 +89,8 @@ namespace EvvaVia
             strCheckDuplicateInOutput = "";
             loginuser = "";
             loginpassword = "";
-            destinationusername = "";
-            destinationuserpassword = "";
+            destinationversion = "";
+            destinationhost = "";
         }
 
         private void ResetTraceFile(object sender, EventArgs e)
@@ -104,20 +104,20 @@ namespace EvvaVia
             // option; every other value, null included, selects Office 365.
             if (SERVER == "Exchange2010SP1")
             {
-                rd_91.Checked = true;
+                rd_another_version.Checked = true;
             }
             else
             {
-                rd_92.Checked = true;
+                rd_office365.Checked = true;
             }
         }
 
         /// <summary>
         /// The destination host and version belong to the other-version option only.
         /// </summary>
-        private void rd_91_CheckedChanged(object sender, EventArgs e)
+        private void rd_another_version_CheckedChanged(object sender, EventArgs e)
         {
-            Label1.Enabled = txt_destination_username.Enabled = label6.Enabled = cmb_destination_office365.Enabled = rd_91.Checked;
+            Label1.Enabled = txt_destination_domain.Enabled = label6.Enabled = cmb_destination_office365.Enabled = rd_another_version.Checked;
         }
 
         /// <summary>
@@ -201,13 +201,13 @@ namespace EvvaVia
                                     lbl_Progress.Invoke((MethodInvoker)delegate
                                     {
                                         progressBar1.Maximum = fileCount;
-                                        lbl_Progress.Text = "Loading folder : " + objclsFolderList.TreeNode.FullPath.ToString();
+                                        lbl_Progress.Text = "Loading folder : " + objclsFolderList.TreeNode.FullPath;
                                     });
                                 }
                                 else
                                 {
                                     progressBar1.Maximum = fileCount;
-                                    lbl_Progress.Text = "Loading folder : " + objclsFolderList.TreeNode.FullPath.ToString();
+                                    lbl_Progress.Text = "Loading folder : " + objclsFolderList.TreeNode.FullPath;
                                 }
 
                                 if (fileCount > 0)
@@ -293,7 +293,8 @@ namespace EvvaVia
                     }
                 }
 
-                // The completion message is shown unless an exception escapes the folder loop.
+                // The completion message is shown unless the upload is stopped or an exception
+                // escapes the folder loop.
                 // Per-file and per-folder failures do not stop it.
                 if (lbl_Progress.InvokeRequired)
                 {
@@ -357,7 +358,7 @@ namespace EvvaVia
                     fldrType = "IPF.Email";
                 }
 
-                Folder rootfolder = Folder.Bind(objExchangeService, WellKnownFolderName.MsgFolderRoot);
+                Folder parentFolder = Folder.Bind(objExchangeService, WellKnownFolderName.MsgFolderRoot);
                 foreach (string folder in folders)
                 {
                     if (!string.IsNullOrEmpty(folder))
@@ -369,7 +370,7 @@ namespace EvvaVia
                                 // FindFolders lists only the direct children of the current
                                 // parent, so the search never matches a deeper folder with the
                                 // same name. int.MaxValue asks for every child in one page.
-                                FindFoldersResults findResults = objExchangeService.FindFolders(rootfolder.Id, new FolderView(int.MaxValue));
+                                FindFoldersResults findResults = objExchangeService.FindFolders(parentFolder.Id, new FolderView(int.MaxValue));
 
                                 bool exists = false;
                                 foreach (Folder fol in findResults)
@@ -379,7 +380,7 @@ namespace EvvaVia
                                     if (fol.DisplayName == folder)
                                     {
                                         exists = true;
-                                        rootfolder = fol;
+                                        parentFolder = fol;
                                     }
                                 }
                                 if (exists == false)
@@ -418,11 +419,11 @@ namespace EvvaVia
 
                                     // The new folder is saved under the current parent and then
                                     // becomes the parent for the next segment.
-                                    Folder folder1 = new Folder(objExchangeService);
-                                    folder1.DisplayName = folder;
-                                    folder1.FolderClass = fldrType;
-                                    folder1.Save(rootfolder.Id);
-                                    rootfolder = folder1;
+                                    Folder newFolder = new Folder(objExchangeService);
+                                    newFolder.DisplayName = folder;
+                                    newFolder.FolderClass = fldrType;
+                                    newFolder.Save(parentFolder.Id);
+                                    parentFolder = newFolder;
                                 }
                             }
                             catch (Exception ex)
@@ -432,7 +433,7 @@ namespace EvvaVia
                         }
                     }
                 }
-                rootpath = rootfolder;
+                rootpath = parentFolder;
             }
             catch (Exception ex)
             {
@@ -447,19 +448,14 @@ namespace EvvaVia
         /// </summary>
         private Folder FolderPath_To_Folder(String longFolderPath, string folderType)
         {
-            Folder foderFolder = null;
-
             try
             {
-                foderFolder = CreateFolderPath(longFolderPath, folderType);
-
-                return foderFolder;
+                return CreateFolderPath(longFolderPath, folderType);
             }
 
             catch (Exception ex)
             {
-                foderFolder = Folder.Bind(objExchangeService, WellKnownFolderName.Inbox);
-                return foderFolder;
+                return Folder.Bind(objExchangeService, WellKnownFolderName.Inbox);
             }
         }
 
@@ -477,7 +473,7 @@ namespace EvvaVia
                     {
                         if (messageClass == "IPF.Email" || messageClass == "IPM.Document")
                         {
-                            SaveEmail2(rootFolder.Id, mm);
+                            SaveEmailAsMime(rootFolder.Id, mm);
                         }
                         else if (messageClass == "IPF.Post" || messageClass == "IPM.Contact")
                         {
@@ -493,11 +489,11 @@ namespace EvvaVia
                         }
                         else if (messageClass == "IPF.Note" || messageClass == "IPM.Note")
                         {
-                            SaveEmail2(rootFolder.Id, mm);
+                            SaveEmailAsMime(rootFolder.Id, mm);
                         }
                         else
                         {
-                            SaveEmail2(rootFolder.Id, mm);
+                            SaveEmailAsMime(rootFolder.Id, mm);
                         }
                     }
                     catch (Exception ex)
@@ -1052,15 +1048,14 @@ namespace EvvaVia
 
         /// <summary>
         /// Same as the overload below, except that the caller supplies the service instead of using
-        /// the shared static one.
+        /// the shared static one, and a failed save is swallowed instead of passed on.
         /// </summary>
         private static void SaveTask(ExchangeService service, FolderId Root, MapiMessage mm)
         {
             try
             {
                 Task t = new Task(service);
-                MapiTask mapiTask = new MapiTask();
-                mapiTask = (MapiTask)mm.ToMapiMessageItem();
+                MapiTask mapiTask = (MapiTask)mm.ToMapiMessageItem();
                 try
                 {
                     t.Body = mapiTask.Body;
@@ -1105,8 +1100,7 @@ namespace EvvaVia
             try
             {
                 Task t = new Task(objExchangeService);
-                MapiTask mapiTask = new MapiTask();
-                mapiTask = (MapiTask)mm.ToMapiMessageItem();
+                MapiTask mapiTask = (MapiTask)mm.ToMapiMessageItem();
 
                 try
                 {
@@ -1162,7 +1156,7 @@ namespace EvvaVia
 
         }
 
-        private void SaveEmail2(FolderId Root, MapiMessage mm)
+        private void SaveEmailAsMime(FolderId Root, MapiMessage mm)
         {
             try
             {
@@ -1194,7 +1188,6 @@ namespace EvvaVia
                     throw;
                 }
 
-                ob = null;
             }
             catch (Exception ex)
             {
@@ -1206,7 +1199,7 @@ namespace EvvaVia
         /// Decodes the bytes as text; StreamReader assumes UTF-8 unless a byte-order mark says
         /// otherwise.
         /// </summary>
-        private static string ReadFile222(byte[] file)
+        private static string BytesToText(byte[] file)
         {
             using (MemoryStream ms = new MemoryStream(file))
             {
@@ -1220,7 +1213,7 @@ namespace EvvaVia
         /// <summary>
         /// Removes every CR and LF, which joins all lines into one.
         /// </summary>
-        private string RemoveDonotNotare(string Filein)
+        private string RemoveLineBreaks(string Filein)
         {
             Filein = Filein.Replace("\r", "");
             return Filein.Replace("\n", string.Empty);
@@ -1276,10 +1269,8 @@ namespace EvvaVia
                             {
                                 string[] displayEmail = System.Text.RegularExpressions.Regex.Split(toMail, "<");
 
-                                int count = 0;
+                                int count = displayEmail.Length;
                                 string displayName = "", email = "";
-
-                                count = displayEmail.Length;
                                 if (count == 1)
                                 {
                                     mainEntity.To.Add(new MailboxAddress(toMail));
@@ -1290,8 +1281,7 @@ namespace EvvaVia
                                     {
                                         displayName = displayEmail[0];
                                         email = displayEmail[1];
-                                        string emailtest = email.Replace(">", "");
-                                        email = emailtest;
+                                        email = email.Replace(">", "");
                                     }
                                     // When the name and the address are the same text, only a
                                     // single argument is passed, so the address is not repeated as
@@ -1325,8 +1315,7 @@ namespace EvvaVia
                             {
                                 string[] displayEmail = System.Text.RegularExpressions.Regex.Split(fromMail, "<");
 
-                                int count = 0;
-                                count = displayEmail.Length;
+                                int count = displayEmail.Length;
                                 if (count == 1)
                                 {
                                     mainEntity.From.Add(new MailboxAddress(fromMail));
@@ -1338,8 +1327,7 @@ namespace EvvaVia
                                     {
                                         displayName = displayEmail[0];
                                         email = displayEmail[1];
-                                        string emailtest = email.Replace(">", "");
-                                        email = emailtest;
+                                        email = email.Replace(">", "");
                                     }
                                     if (displayName == email)
                                     {
@@ -1370,8 +1358,7 @@ namespace EvvaVia
                             {
                                 string[] displayEmail = System.Text.RegularExpressions.Regex.Split(CCMail, "<");
 
-                                int count = 0;
-                                count = displayEmail.Length;
+                                int count = displayEmail.Length;
                                 if (count == 1)
                                 {
                                     mainEntity.Cc.Add(new MailboxAddress(CCMail));
@@ -1383,8 +1370,7 @@ namespace EvvaVia
                                     {
                                         displayName = displayEmail[0];
                                         email = displayEmail[1];
-                                        string emailtest = email.Replace(">", "");
-                                        email = emailtest;
+                                        email = email.Replace(">", "");
                                     }
                                     if (displayName == email)
                                     {
@@ -1415,8 +1401,7 @@ namespace EvvaVia
                             {
                                 string[] displayEmail = System.Text.RegularExpressions.Regex.Split(BCCMail, "<");
 
-                                int count = 0;
-                                count = displayEmail.Length;
+                                int count = displayEmail.Length;
                                 if (count == 1)
                                 {
                                     mainEntity.Bcc.Add(new MailboxAddress(BCCMail));
@@ -1428,8 +1413,7 @@ namespace EvvaVia
                                     {
                                         displayName = displayEmail[0];
                                         email = displayEmail[1];
-                                        string emailtest = email.Replace(">", "");
-                                        email = emailtest;
+                                        email = email.Replace(">", "");
                                     }
                                     if (displayName == email)
                                     {
@@ -1672,9 +1656,7 @@ namespace EvvaVia
             }
             else
             {
-                Object o = objValue;
-                Type T1 = objValue.GetType();
-                Object[] Arr = (Object[])o;
+                Object[] Arr = (Object[])objValue;
                 return Arr[0].ToString();
             }
         }
@@ -1707,7 +1689,7 @@ namespace EvvaVia
             return null;
         }
 
-        private void btn_Export_Office365_Click(object sender, EventArgs e)
+        private void btn_exit_Click(object sender, EventArgs e)
         {
             // Closing needs confirmation. Any exception from the thread-state check is swallowed,
             // so the form still closes.
@@ -1716,7 +1698,7 @@ namespace EvvaVia
                 AskCancel = 1;
                 try
                 {
-                    if (thread1.ThreadState.ToString() == System.Threading.ThreadState.Running.ToString())
+                    if (thread1.ThreadState == System.Threading.ThreadState.Running)
                     {
                         if (thread1 != null)
                         {
@@ -1738,7 +1720,7 @@ namespace EvvaVia
             try
             {
                 // Any exception here is swallowed so that closing is never cancelled.
-                if (thread1.ThreadState.ToString() == System.Threading.ThreadState.Running.ToString())
+                if (thread1.ThreadState == System.Threading.ThreadState.Running)
                 {
                     if (thread1 != null)
                     {
@@ -1768,15 +1750,14 @@ namespace EvvaVia
         /// <summary>
         /// Runs the connection test on a separate thread and pumps UI messages every 100 ms until
         /// it ends. The window therefore repaints, but this method returns only after the test
-        /// finishes. Results come back through retVal. The Domain argument is stored as
-        /// destinationusername, and Title is stored as destinationuserpassword.
+        /// finishes. Results come back through retVal.
         /// </summary>
-        private void check_office365_connection(string username, string password, string Domain, string Title)
+        private void check_office365_connection(string username, string password, string version, string host)
         {
             loginuser = username;
             loginpassword = password;
-            destinationusername = Domain;
-            destinationuserpassword = Title;
+            destinationversion = version;
+            destinationhost = host;
             retVal = false;
             strCheckDuplicateInOutput = "";
 
@@ -1797,7 +1778,7 @@ namespace EvvaVia
                 // The shared service is cleared before the test, so a failed login leaves no
                 // earlier connection in place.
                 objExchangeService = null;
-                retVal = Check_Connection(loginuser, loginpassword, destinationuserpassword);
+                retVal = Check_Connection(loginuser, loginpassword, destinationhost);
             }
             catch
             { }
@@ -1810,16 +1791,16 @@ namespace EvvaVia
         private static ExchangeService objExchangeService = new ExchangeService();
         /// <summary>
         /// The chosen login option picks the endpoint: the Office 365 one, or for the other version
-        /// the host given in Title. Listing the root folders serves as the login test, so a
+        /// the given host. Listing the root folders serves as the login test, so a
         /// success means the credentials can read the mailbox.
         /// </summary>
-        private bool Check_Connection(string emailaddress, string password, string Title)
+        private bool Check_Connection(string emailaddress, string password, string host)
         {
             retVal = false;
 
             try
             {
-                if (rd_92.Checked)
+                if (rd_office365.Checked)
                 {
                     objExchangeService = new ExchangeService();
                     objExchangeService.Credentials = new Microsoft.Exchange.WebServices.Data.WebCredentials(emailaddress, password);
@@ -1827,11 +1808,9 @@ namespace EvvaVia
                     // user's domain.
                     objExchangeService.Url = new Uri("https://outlook.office365.com/EWS/Exchange.asmx");
 
-                    Mailbox m = new Mailbox(emailaddress);
                     try
                     {
-                        FolderView view1 = new FolderView(int.MaxValue);
-                        FindFoldersResults findFolderResults1 = objExchangeService.FindFolders(WellKnownFolderName.MsgFolderRoot, view1);
+                        objExchangeService.FindFolders(WellKnownFolderName.MsgFolderRoot, new FolderView(int.MaxValue));
 
                         retVal = true;
                     }
@@ -1842,21 +1821,18 @@ namespace EvvaVia
                     }
                 }
 
-                if (rd_91.Checked)
+                if (rd_another_version.Checked)
                 {
-                    ExchangeVersion ExchangeVersionID = CheckVersion(destinationusername);
+                    ExchangeVersion ExchangeVersionID = CheckVersion(destinationversion);
                     objExchangeService = new ExchangeService(ExchangeVersionID);
 
                     objExchangeService.UseDefaultCredentials = false;
                     objExchangeService.Credentials = new Microsoft.Exchange.WebServices.Data.WebCredentials(emailaddress, password);
-                    objExchangeService.Url = new Uri("https://" + Title + "/ews/Exchange.asmx");
-
-                    Mailbox m = new Mailbox(emailaddress);
+                    objExchangeService.Url = new Uri("https://" + host + "/ews/Exchange.asmx");
 
                     try
                     {
-                        FolderView view1 = new FolderView(int.MaxValue);
-                        FindFoldersResults findFolderResults1 = objExchangeService.FindFolders(WellKnownFolderName.MsgFolderRoot, view1);
+                        objExchangeService.FindFolders(WellKnownFolderName.MsgFolderRoot, new FolderView(int.MaxValue));
 
                         retVal = true;
                     }
@@ -1913,43 +1889,42 @@ namespace EvvaVia
         }
 
         /// <summary>
-        /// txt_domain holds the login address and txt_bmailaddress holds the password, which is
-        /// masked. On success the inputs are locked and LoadData starts on a BackgroundWorker.
-        /// Without a successful login, no export is started.
+        /// The password is masked. On success the inputs are locked and LoadData starts on a
+        /// BackgroundWorker. Without a successful login, no export is started.
         /// </summary>
         private void btn_office365_login_Click(object sender, EventArgs e)
         {
-            if (rd_92.Checked)
+            if (rd_office365.Checked)
             {
-                if (string.IsNullOrEmpty(txt_domain.Text))
+                if (string.IsNullOrEmpty(txt_user_email.Text))
                 {
                     MessageBox.Show(Resources.emptyloginid, ProductInfo.pd_title);
-                    txt_domain.Focus();
+                    txt_user_email.Focus();
                     return;
                 }
 
-                if (string.IsNullOrEmpty(txt_bmailaddress.Text))
+                if (string.IsNullOrEmpty(txt_user_password.Text))
                 {
                     MessageBox.Show(Resources.emptypassword, ProductInfo.pd_title);
-                    txt_bmailaddress.Focus();
+                    txt_user_password.Focus();
                     return;
                 }
 
-                if (!IsValidEmail(txt_domain.Text))
+                if (!IsValidEmail(txt_user_email.Text))
                 {
                     MessageBox.Show(Resources.invalidloginid, ProductInfo.pd_title);
-                    txt_domain.Focus();
+                    txt_user_email.Focus();
                     return;
                 }
 
-                lbl_001.Visible = true;
+                lbl_connection_status.Visible = true;
 
                 // The Office 365 path passes an empty host because its endpoint URL is fixed.
-                check_office365_connection(txt_domain.Text, txt_bmailaddress.Text, cmb_destination_office365.Text, "");
+                check_office365_connection(txt_user_email.Text, txt_user_password.Text, cmb_destination_office365.Text, "");
 
                 if (retVal)
                 {
-                    lbl_001.Text = Resources.connected;
+                    lbl_connection_status.Text = Resources.connected;
                     groupBox2.Enabled = false;
                     try
                     {
@@ -1962,7 +1937,7 @@ namespace EvvaVia
                 }
                 else
                 {
-                    lbl_001.Text = Resources.notconnected;
+                    lbl_connection_status.Text = Resources.notconnected;
                     MessageBox.Show(Resources.connectfailed1 + strCheckDuplicateInOutput + Resources.connectfailed2, ProductInfo.pd_title);
                 }
             }
@@ -1970,10 +1945,10 @@ namespace EvvaVia
             {
                 // The on-premises path also needs a host and a version; the login address is not
                 // format-checked here.
-                if (string.IsNullOrEmpty(txt_destination_username.Text))
+                if (string.IsNullOrEmpty(txt_destination_domain.Text))
                 {
                     MessageBox.Show(this, "Please enter the destination domain.", "Information", MessageBoxButtons.OK);
-                    txt_destination_username.Focus();
+                    txt_destination_domain.Focus();
                     return;
                 }
 
@@ -1984,25 +1959,25 @@ namespace EvvaVia
                     return;
                 }
 
-                if (string.IsNullOrEmpty(txt_domain.Text))
+                if (string.IsNullOrEmpty(txt_user_email.Text))
                 {
                     MessageBox.Show(Resources.emptyloginid, ProductInfo.pd_title);
-                    txt_domain.Focus();
+                    txt_user_email.Focus();
                     return;
                 }
 
-                if (string.IsNullOrEmpty(txt_bmailaddress.Text))
+                if (string.IsNullOrEmpty(txt_user_password.Text))
                 {
                     MessageBox.Show(Resources.emptypassword, ProductInfo.pd_title);
-                    txt_bmailaddress.Focus();
+                    txt_user_password.Focus();
                     return;
                 }
 
-                check_office365_connection(txt_domain.Text, txt_bmailaddress.Text, cmb_destination_office365.Text, txt_destination_username.Text);
+                check_office365_connection(txt_user_email.Text, txt_user_password.Text, cmb_destination_office365.Text, txt_destination_domain.Text);
 
                 if (retVal)
                 {
-                    lbl_001.Text = Resources.connected;
+                    lbl_connection_status.Text = Resources.connected;
                     groupBox2.Enabled = false;
                     try
                     {
@@ -2021,9 +1996,9 @@ namespace EvvaVia
         }
 
         /// <summary>
-        /// Despite its name, this button only closes the form; FormClosing then runs as usual.
+        /// Closes the form; FormClosing then runs as usual.
         /// </summary>
-        private void lbl_test_connection_Click(object sender, EventArgs e)
+        private void btn_close_Click(object sender, EventArgs e)
         {
             Close();
         }

@@ -35,16 +35,6 @@ namespace Microsoft.Exchange.WebServices.Data
         public string Password { get; }
     }
 
-    public class Mailbox
-    {
-        public Mailbox(string address)
-        {
-            Address = address;
-        }
-
-        public string Address { get; }
-    }
-
     public class FolderView
     {
         public FolderView(int pageSize)

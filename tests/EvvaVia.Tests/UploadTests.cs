@@ -32,8 +32,8 @@ namespace EvvaVia.Tests
         {
             Ui.Do(() =>
             {
-                Ui.Get<TextBox>(dialog, "txt_domain").Text = address;
-                Ui.Get<TextBox>(dialog, "txt_bmailaddress").Text = password;
+                Ui.Get<TextBox>(dialog, "txt_user_email").Text = address;
+                Ui.Get<TextBox>(dialog, "txt_user_password").Text = password;
             });
             Ui.Post(() => Ui.Get<Button>(dialog, "btn_office365_login").PerformClick());
         }
@@ -50,7 +50,7 @@ namespace EvvaVia.Tests
 
         private static void Close(ExportOffice365 dialog)
         {
-            Ui.Do(() => Ui.Get<Button>(dialog, "lbl_test_connection").PerformClick());
+            Ui.Do(() => Ui.Get<Button>(dialog, "btn_close").PerformClick());
             Ui.WaitFor(() => !dialog.Visible);
         }
 
@@ -70,7 +70,7 @@ namespace EvvaVia.Tests
             Ui.Do(() =>
             {
                 // The address box is the one labelled "User Email".
-                TextBox address = Ui.Get<TextBox>(dialog, "txt_domain");
+                TextBox address = Ui.Get<TextBox>(dialog, "txt_user_email");
                 Assert.Equal("User Email", address.Parent.Controls.OfType<Label>().OrderBy(label => Math.Abs(label.Top - address.Top)).First().Text);
             });
             Login(dialog, "", "secret");
@@ -85,15 +85,15 @@ namespace EvvaVia.Tests
             Assert.Equal("Could not connect to the mailbox. Please check the login email address and the password.", Ui.AnswerMessageBox());
             Ui.Do(() =>
             {
-                Assert.Equal("Not Connected", Ui.Get<Label>(dialog, "lbl_001").Text);
+                Assert.Equal("Not Connected", Ui.Get<Label>(dialog, "lbl_connection_status").Text);
                 Assert.True(Ui.Get<GroupBox>(dialog, "groupBox2").Enabled);
             });
 
             // The other-version option signs in at the host the user typed.
             Ui.Do(() =>
             {
-                Ui.Get<RadioButton>(dialog, "rd_91").PerformClick();
-                TextBox host = Ui.Get<TextBox>(dialog, "txt_destination_username");
+                Ui.Get<RadioButton>(dialog, "rd_another_version").PerformClick();
+                TextBox host = Ui.Get<TextBox>(dialog, "txt_destination_domain");
                 Assert.True(host.Enabled);
                 host.Text = "mail.example.com";
                 Ui.Get<ComboBox>(dialog, "cmb_destination_office365").SelectedItem = "Exchange2013";
@@ -129,7 +129,7 @@ namespace EvvaVia.Tests
             Assert.Equal("The export has been completed.", Ui.AnswerMessageBox());
             Ui.Do(() =>
             {
-                Assert.Equal("Connected !!!", Ui.Get<Label>(dialog, "lbl_001").Text);
+                Assert.Equal("Connected !!!", Ui.Get<Label>(dialog, "lbl_connection_status").Text);
                 Assert.Equal("Export task completed!", Ui.Get<Label>(dialog, "lbl_Progress").Text);
                 ListView log = Ui.Get<FastObjectListView>(dialog, "objectListView1");
                 Assert.Equal(new[] { root, sub }, log.Items.Cast<ListViewItem>().Select(row => row.SubItems[1].Text));
@@ -179,7 +179,7 @@ namespace EvvaVia.Tests
             WaitForUpload(dialog);
 
             // Exit once the first folder of 30 has begun: the message being saved then is the last.
-            Ui.DoOnceTrue(() => Uploaded(mailbox) >= 2, () => Ui.Get<Button>(dialog, "lbl_test_connection").PerformClick());
+            Ui.DoOnceTrue(() => Uploaded(mailbox) >= 2, () => Ui.Get<Button>(dialog, "btn_close").PerformClick());
             Ui.WaitFor(() => !dialog.Visible);
             int uploaded = Uploaded(mailbox);
             Thread.Sleep(1000);
