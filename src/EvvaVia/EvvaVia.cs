@@ -34,7 +34,7 @@ namespace EvvaVia
         private List<Mime> mimeOST;
         private List<clsMessageHeader> messageHeaderOST;
         private List<Mime> mimeDUMMY;
-        private List<clsMessageHeader> messageHeaderDUMMY;
+        private List<clsMessageHeader> messageHeaderMSG;
         private PersonalStorage pst;
         private List<clsFolderList> folderList;
         private List<MapiMessage> mapiMessageList;
@@ -90,7 +90,7 @@ namespace EvvaVia
         private Label label14;
         private Label label13;
         private Label label12;
-        private TextBox tbBCC;
+        private TextBox tbCC;
         private TextBox tbTO;
         private TextBox tbSubject;
         private TextBox tbFrom;
@@ -98,11 +98,11 @@ namespace EvvaVia
         private Panel panel1;
         private ToolStripButton tlsImportMSG;
         private ToolStripSeparator toolStripSeparator1;
-        private ToolStripButton stlStart;
+        private ToolStripButton tlsSupport;
         private ToolStripSeparator toolStripSeparator4;
-        private ToolStripButton tlsCancel;
+        private ToolStripButton tlsLicense;
         private ToolStripSeparator toolStripSeparator3;
-        private ToolStripButton Help;
+        private ToolStripButton tlsExit;
         private ToolStripMenuItem exitToolStripMenuItem;
         private ToolStripMenuItem mnuHelp;
         private ToolStripMenuItem HelpToolStripMenuItem;
@@ -116,7 +116,7 @@ namespace EvvaVia
         private TabPage tabPage1;
         private TabPage tabPage2;
         private ToolStripMenuItem checkForUpdatesToolStripMenuItem;
-        private ToolStripButton tlsStop;
+        private ToolStripButton tlsUpload;
         private ToolStripSeparator toolStripSeparator2;
         private PictureBox picHeader;
         #endregion
@@ -141,7 +141,7 @@ namespace EvvaVia
             mimeOST = new List<Mime>();
             messageHeaderOST = new List<clsMessageHeader>();
             mimeDUMMY = new List<Mime>();
-            messageHeaderDUMMY = new List<clsMessageHeader>();
+            messageHeaderMSG = new List<clsMessageHeader>();
             folderList = new List<clsFolderList>();
             mapiMessageList = new List<MapiMessage>();
             tempMessageHeaderList = new List<ExMailHeaderClass>();
@@ -183,11 +183,11 @@ namespace EvvaVia
         {
             olvColumn1.ImageKey = Strings.hefbG21ElZ(20376);
             olvColumn2.ImageKey = Strings.hefbG21ElZ(20400);
-            this.olvColumn1.ImageGetter = new ImageGetterDelegate(this.listView1_ImageGetter);
-            this.olvColumn2.ImageGetter = new ImageGetterDelegate(this.listView1_ImageGetter1);
+            this.olvColumn1.ImageGetter = new ImageGetterDelegate(this.listView1_AttachmentImageGetter);
+            this.olvColumn2.ImageGetter = new ImageGetterDelegate(this.listView1_TypeImageGetter);
         }
 
-        private object listView1_ImageGetter(object rowObject)
+        private object listView1_AttachmentImageGetter(object rowObject)
         {
             try
             {
@@ -195,8 +195,8 @@ namespace EvvaVia
                 {
                     if (this.fileRecoveryType == Strings.hefbG21ElZ(20412) || this.fileRecoveryType == "OST" || this.fileRecoveryType == "MSG")
                     {
-                        clsMessageHeader tmpMessageHeaderList = (clsMessageHeader)rowObject;
-                        if (tmpMessageHeaderList.szATTSTAT != Strings.hefbG21ElZ(20434))
+                        clsMessageHeader header = (clsMessageHeader)rowObject;
+                        if (header.szATTSTAT != Strings.hefbG21ElZ(20434))
                         {
                             return Strings.hefbG21ElZ(20376);
                         }
@@ -207,8 +207,8 @@ namespace EvvaVia
                     }
                     else
                     {
-                        ExMailHeaderClass tmpMessageHeaderList = (ExMailHeaderClass)rowObject;
-                        if (tmpMessageHeaderList.szATTSTAT != Strings.hefbG21ElZ(20434))
+                        ExMailHeaderClass header = (ExMailHeaderClass)rowObject;
+                        if (header.szATTSTAT != Strings.hefbG21ElZ(20434))
                         {
                             return Strings.hefbG21ElZ(20376);
                         }
@@ -229,7 +229,7 @@ namespace EvvaVia
             }
         }
 
-        private object listView1_ImageGetter1(object rowObject)
+        private object listView1_TypeImageGetter(object rowObject)
         {
             try
             {
@@ -237,29 +237,29 @@ namespace EvvaVia
                 {
                     if (this.fileRecoveryType == Strings.hefbG21ElZ(20412) || this.fileRecoveryType == "OST" || this.fileRecoveryType == "MSG")
                     {
-                        clsMessageHeader tmpMessageHeaderList = (clsMessageHeader)rowObject;
+                        clsMessageHeader header = (clsMessageHeader)rowObject;
                         return Strings.hefbG21ElZ(20400);
                     }
                     else
                     {
-                        ExMailHeaderClass tmpMessageHeaderList = (ExMailHeaderClass)rowObject;
-                        if (tmpMessageHeaderList.szTYPE.Contains("IPM.Note") || tmpMessageHeaderList.szTYPE.Contains("IPM.Post"))
+                        ExMailHeaderClass header = (ExMailHeaderClass)rowObject;
+                        if (header.szTYPE.Contains("IPM.Note") || header.szTYPE.Contains("IPM.Post"))
                         {
                             return Strings.hefbG21ElZ(20448);
                         }
-                        else if (tmpMessageHeaderList.szTYPE.Contains("IPM.Contact") || tmpMessageHeaderList.szTYPE.Contains(Strings.hefbG21ElZ(11308)) || tmpMessageHeaderList.szTYPE.Contains(Strings.hefbG21ElZ(20458)) || tmpMessageHeaderList.szTYPE.Contains(Strings.hefbG21ElZ(20486)))
+                        else if (header.szTYPE.Contains("IPM.Contact") || header.szTYPE.Contains(Strings.hefbG21ElZ(11308)) || header.szTYPE.Contains(Strings.hefbG21ElZ(20458)) || header.szTYPE.Contains(Strings.hefbG21ElZ(20486)))
                         {
                             return Strings.hefbG21ElZ(20514);
                         }
-                        else if (tmpMessageHeaderList.szTYPE.Contains("IPM.Task") || tmpMessageHeaderList.szTYPE.Contains(Strings.hefbG21ElZ(11368)))
+                        else if (header.szTYPE.Contains("IPM.Task") || header.szTYPE.Contains(Strings.hefbG21ElZ(11368)))
                         {
                             return Strings.hefbG21ElZ(972);
                         }
-                        else if (tmpMessageHeaderList.szTYPE.Contains("IPM.Appointment") || tmpMessageHeaderList.szTYPE.Contains("IPM.Schedule"))
+                        else if (header.szTYPE.Contains("IPM.Appointment") || header.szTYPE.Contains("IPM.Schedule"))
                         {
                             return Strings.hefbG21ElZ(20524);
                         }
-                        else if (tmpMessageHeaderList.szTYPE.Contains(Strings.hefbG21ElZ(1124)) || tmpMessageHeaderList.szTYPE.Contains(Strings.hefbG21ElZ(11288)))
+                        else if (header.szTYPE.Contains(Strings.hefbG21ElZ(1124)) || header.szTYPE.Contains(Strings.hefbG21ElZ(11288)))
                         {
                             return Strings.hefbG21ElZ(20400);
                         }
@@ -1264,13 +1264,13 @@ namespace EvvaVia
         {
             try
             {
-                var Selpath = treeView1.SelectedNode;
+                var selectedNode = treeView1.SelectedNode;
                 tempFile = "";
-                String path = Selpath.FullPath;
+                String path = selectedNode.FullPath;
                 selectedFolderList = null;
                 foreach (clsFolderList folder in folderList)
                 {
-                    if (folder.TreeNode == Selpath)
+                    if (folder.TreeNode == selectedNode)
                     {
                         selectedFolderList = folder;
                         break;
@@ -1279,12 +1279,12 @@ namespace EvvaVia
                 if (selectedFolderList != null)
                 {
                     this.listView1.ClearObjects();
-                    this.messageHeaderDUMMY = new List<clsMessageHeader>();
+                    this.messageHeaderMSG = new List<clsMessageHeader>();
                     this.mapiMessageList = new List<MapiMessage>();
                     if (selectedFolderList.MessageHeaderList == null)
                     {
                         BackgroundWorker load_backgroundWorker = new BackgroundWorker();
-                        load_backgroundWorker.DoWork += new DoWorkEventHandler(load_pstbackgroundWorker_DoWork);
+                        load_backgroundWorker.DoWork += new DoWorkEventHandler(load_msgbackgroundWorker_DoWork);
                         load_backgroundWorker.RunWorkerAsync();
                     }
                     else
@@ -1297,7 +1297,7 @@ namespace EvvaVia
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1356,8 +1356,7 @@ namespace EvvaVia
                                 {
                                     try
                                     {
-                                        Mime m = new Mime();
-                                        m = Mime.Parse(file.FullName);
+                                        Mime m = Mime.Parse(file.FullName);
                                         mimeOST.Add(m);
 
                                         clsMessageHeader messageHeader = new clsMessageHeader();
@@ -1505,7 +1504,7 @@ namespace EvvaVia
                                             }
                                         }
                                         messageHeader.no = MessageNo;
-                                        messageHeader.szDate = Date.ToString();
+                                        messageHeader.szDate = Date;
                                         messageHeader.szFrom = From;
                                         messageHeader.szSubject = subject;
 
@@ -1531,13 +1530,13 @@ namespace EvvaVia
                                             {
                                                 pbExport.Value = MessageNo;
                                                 if (subject != null)
-                                                    statusLabel2.Text = Strings.hefbG21ElZ(29912) + MessageNo + "/" + totalMessageCount + Strings.hefbG21ElZ(376) + subject.ToString() + "...";
+                                                    statusLabel2.Text = Strings.hefbG21ElZ(29912) + MessageNo + "/" + totalMessageCount + Strings.hefbG21ElZ(376) + subject + "...";
                                             });
                                         }
                                         else
                                         {
                                             if (subject != null)
-                                                statusLabel2.Text = Strings.hefbG21ElZ(29912) + MessageNo + "/" + totalMessageCount + Strings.hefbG21ElZ(376) + subject.ToString() + "...";
+                                                statusLabel2.Text = Strings.hefbG21ElZ(29912) + MessageNo + "/" + totalMessageCount + Strings.hefbG21ElZ(376) + subject + "...";
                                         }
                                     }
                                     catch { }
@@ -1556,7 +1555,7 @@ namespace EvvaVia
             }
         }
 
-        private void load_pstbackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        private void load_msgbackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             if (treeView1.InvokeRequired)
             {
@@ -1566,7 +1565,7 @@ namespace EvvaVia
             {
                 treeView1.Enabled = false;
             }
-            loadPSTEmailHeader(selectedFolderList);
+            loadMSGEmailHeader(selectedFolderList);
             if (treeView1.InvokeRequired)
             {
                 treeView1.Invoke((MethodInvoker)delegate { treeView1.Enabled = true; });
@@ -1577,7 +1576,7 @@ namespace EvvaVia
             }
         }
 
-        private void loadPSTEmailHeader(clsFolderList tempFolderList)
+        private void loadMSGEmailHeader(clsFolderList tempFolderList)
         {
             try
             {
@@ -1612,7 +1611,7 @@ namespace EvvaVia
                                     try
                                     {
                                         MapiMessage m = MapiMessage.FromFile(file.FullName);
-                                        clsMessageHeader MessageHeadercls = new clsMessageHeader();
+                                        clsMessageHeader messageHeader = new clsMessageHeader();
 
                                         String From = "";
                                         String CC = "";
@@ -1648,37 +1647,37 @@ namespace EvvaVia
 
                                         Subject = m.Subject;
                                         Date = m.DeliveryTime.ToString();
-                                        MessageHeadercls.szATTSTAT = Strings.hefbG21ElZ(20434);
+                                        messageHeader.szATTSTAT = Strings.hefbG21ElZ(20434);
 
                                         for (int i = 0, l = m.Attachments.Count; i < l; i++)
                                         {
                                             if (m.Attachments[i].FileName != null)
                                             {
-                                                MessageHeadercls.szATTSTAT = Strings.hefbG21ElZ(29900);
+                                                messageHeader.szATTSTAT = Strings.hefbG21ElZ(29900);
                                             }
                                         }
-                                        MessageHeadercls.no = MessageNo;
-                                        MessageHeadercls.szDate = Date.ToString();
-                                        MessageHeadercls.szFrom = From;
-                                        MessageHeadercls.szSubject = Subject;
-                                        MessageHeadercls.szTO = To;
-                                        MessageHeadercls.szCC = CC;
+                                        messageHeader.no = MessageNo;
+                                        messageHeader.szDate = Date;
+                                        messageHeader.szFrom = From;
+                                        messageHeader.szSubject = Subject;
+                                        messageHeader.szTO = To;
+                                        messageHeader.szCC = CC;
 
                                         if (listView1.InvokeRequired)
                                         {
                                             listView1.Invoke((MethodInvoker)delegate
                                             {
                                                 pbExport.Value = MessageNo;
-                                                listView1.AddObject(MessageHeadercls);
+                                                listView1.AddObject(messageHeader);
                                             });
                                         }
                                         else
                                         {
                                             pbExport.Value = MessageNo;
-                                            listView1.AddObject(MessageHeadercls);
+                                            listView1.AddObject(messageHeader);
                                         }
                                         mapiMessageList.Add(m);
-                                        messageHeaderDUMMY.Add(MessageHeadercls);
+                                        messageHeaderMSG.Add(messageHeader);
                                         MessageNo++;
                                         if (label13.InvokeRequired)
                                         {
@@ -1686,13 +1685,13 @@ namespace EvvaVia
                                             {
                                                 pbExport.Value = MessageNo;
                                                 if (Subject != null)
-                                                    statusLabel2.Text = Strings.hefbG21ElZ(29912) + MessageNo + "/" + totalMessageCount + Strings.hefbG21ElZ(376) + Subject.ToString() + "...";
+                                                    statusLabel2.Text = Strings.hefbG21ElZ(29912) + MessageNo + "/" + totalMessageCount + Strings.hefbG21ElZ(376) + Subject + "...";
                                             });
                                         }
                                         else
                                         {
                                             if (Subject != null)
-                                                statusLabel2.Text = Strings.hefbG21ElZ(29912) + MessageNo + "/" + totalMessageCount + Strings.hefbG21ElZ(376) + Subject.ToString() + "...";
+                                                statusLabel2.Text = Strings.hefbG21ElZ(29912) + MessageNo + "/" + totalMessageCount + Strings.hefbG21ElZ(376) + Subject + "...";
                                         }
                                     }
                                     catch { }
@@ -1701,7 +1700,7 @@ namespace EvvaVia
                         }
                     }
                     tempFolderList.MessageList = mapiMessageList;
-                    tempFolderList.MBOXMessageHeaderList = messageHeaderDUMMY;
+                    tempFolderList.MBOXMessageHeaderList = messageHeaderMSG;
                 }
             }
             catch (Exception ex)
@@ -1761,13 +1760,13 @@ namespace EvvaVia
                             treeView1.Invoke((MethodInvoker)delegate
                             {
                                 pbExport.Maximum = messageInfoCollection.Count + 1;
-                                statusLabel2.Text = Strings.hefbG21ElZ(29854) + folderInfo.RetrieveFullPath().ToString() + "...";
+                                statusLabel2.Text = Strings.hefbG21ElZ(29854) + folderInfo.RetrieveFullPath() + "...";
                             });
                         }
                         else
                         {
                             pbExport.Maximum = messageInfoCollection.Count + 1;
-                            statusLabel2.Text = Strings.hefbG21ElZ(29854) + folderInfo.RetrieveFullPath().ToString() + "...";
+                            statusLabel2.Text = Strings.hefbG21ElZ(29854) + folderInfo.RetrieveFullPath() + "...";
                         }
                         if (messageInfoCollection.Count > 0)
                         {
@@ -1780,39 +1779,39 @@ namespace EvvaVia
                                     MapiMessage m = pst.ExtractMessage(messageInfo);
                                     mapiMessageList.Add(m);
 
-                                    ExMailHeaderClass tmpMessageHeaderList = new ExMailHeaderClass();
+                                    ExMailHeaderClass header = new ExMailHeaderClass();
                                     if (m.Attachments.Count > 0)
                                     {
-                                        tmpMessageHeaderList.szATTSTAT = Strings.hefbG21ElZ(29900);
+                                        header.szATTSTAT = Strings.hefbG21ElZ(29900);
                                     }
                                     else
                                     {
-                                        tmpMessageHeaderList.szATTSTAT = Strings.hefbG21ElZ(20434);
+                                        header.szATTSTAT = Strings.hefbG21ElZ(20434);
                                     }
-                                    tmpMessageHeaderList.szNo = messageNo;
-                                    tmpMessageHeaderList.szDate = m.DeliveryTime.ToString();
-                                    tmpMessageHeaderList.szFrom = m.SenderName;
-                                    tmpMessageHeaderList.szTYPE = m.MessageClass;
+                                    header.szNo = messageNo;
+                                    header.szDate = m.DeliveryTime.ToString();
+                                    header.szFrom = m.SenderName;
+                                    header.szTYPE = m.MessageClass;
                                     if (!(m.SenderEmailAddress == "") && m.SenderEmailAddress != null)
                                     {
-                                        tmpMessageHeaderList.szFrom = tmpMessageHeaderList.szFrom + "<" + m.SenderEmailAddress + ">";
+                                        header.szFrom = header.szFrom + "<" + m.SenderEmailAddress + ">";
                                     }
-                                    tmpMessageHeaderList.szSubject = m.Subject;
+                                    header.szSubject = m.Subject;
 
                                     if (listView1.InvokeRequired)
                                     {
                                         listView1.Invoke((MethodInvoker)delegate
                                         {
                                             pbExport.Value = messageNo;
-                                            listView1.AddObject(tmpMessageHeaderList);
+                                            listView1.AddObject(header);
                                         });
                                     }
                                     else
                                     {
                                         pbExport.Value = messageNo;
-                                        listView1.AddObject(tmpMessageHeaderList);
+                                        listView1.AddObject(header);
                                     }
-                                    tempMessageHeaderList.Add(tmpMessageHeaderList);
+                                    tempMessageHeaderList.Add(header);
                                     messageNo++;
                                     if (treeView1.InvokeRequired)
                                     {
@@ -1821,13 +1820,13 @@ namespace EvvaVia
                                             pbExport.Value = messageNo;
                                             if (m.Subject != null)
                                             {
-                                                statusLabel2.Text = Strings.hefbG21ElZ(29912) + messageNo + "/" + total + Strings.hefbG21ElZ(376) + m.Subject.ToString() + "...";
+                                                statusLabel2.Text = Strings.hefbG21ElZ(29912) + messageNo + "/" + total + Strings.hefbG21ElZ(376) + m.Subject + "...";
                                             }
                                         });
                                     }
                                     else if (m.Subject != null)
                                     {
-                                        statusLabel2.Text = Strings.hefbG21ElZ(29912) + messageNo + "/" + total + Strings.hefbG21ElZ(376) + m.Subject.ToString() + "...";
+                                        statusLabel2.Text = Strings.hefbG21ElZ(29912) + messageNo + "/" + total + Strings.hefbG21ElZ(376) + m.Subject + "...";
                                     }
                                 }
                                 catch
@@ -1942,13 +1941,13 @@ namespace EvvaVia
                 try
                 {
                     int index = selectedHeader.no;
-                    clsMessageHeader messageHeader = messageHeaderDUMMY[index];
+                    clsMessageHeader messageHeader = messageHeaderMSG[index];
                     MapiMessage message = selectedFolderList.MessageList[index];
                     tbFrom.Text = messageHeader.szFrom;
                     tbSubject.Text = messageHeader.szSubject;
                     tbDate.Text = messageHeader.szDate;
                     tbTO.Text = messageHeader.szTO;
-                    tbBCC.Text = messageHeader.szCC;
+                    tbCC.Text = messageHeader.szCC;
                     listViewAttachments.Items.Clear();
                     string bodyPath = "";
                     try
@@ -1958,7 +1957,7 @@ namespace EvvaVia
                         {
                             if (message.Attachments[i].FileName != null)
                             {
-                                string fileName = message.Attachments[i].FileName.ToString();
+                                string fileName = message.Attachments[i].FileName;
                                 fileName = fileName.Replace(Strings.hefbG21ElZ(1216), "");
                                 string attachmentPath = EDBTempPath + Path.GetFileName(fileName);
                                 try
@@ -1989,7 +1988,7 @@ namespace EvvaVia
                             }
                             using (StreamWriter writer = new StreamWriter(bodyPath, false, Encoding.UTF8))
                             {
-                                writer.Write(message.BodyHtml.ToString());
+                                writer.Write(message.BodyHtml);
                                 writer.Close();
                             }
                         }
@@ -2002,7 +2001,7 @@ namespace EvvaVia
                             }
                             using (StreamWriter writer = new StreamWriter(bodyPath, false, Encoding.UTF8))
                             {
-                                writer.Write(message.Body.ToString());
+                                writer.Write(message.Body);
                                 writer.Close();
                             }
                         }
@@ -2035,7 +2034,7 @@ namespace EvvaVia
             }
         }
 
-        #region Other XAML events
+        #region Menu and toolbar events
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Application.Exit();
@@ -2085,7 +2084,7 @@ namespace EvvaVia
             }
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void tlsImportMSG_Click(object sender, EventArgs e)
         {
             mnuFile1_Click(null, null);
         }
@@ -2115,7 +2114,7 @@ namespace EvvaVia
             Process.Start(pd.pd_about_url);
         }
 
-        private void toolStripButton3_Click(object sender, EventArgs e)
+        private void mnuExport_Click(object sender, EventArgs e)
         {
             nextButtonFromConverter(null, null);
         }
@@ -2191,13 +2190,13 @@ namespace EvvaVia
             this.tlbrMain = new System.Windows.Forms.ToolStrip();
             this.tlsImportMSG = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.tlsStop = new System.Windows.Forms.ToolStripButton();
+            this.tlsUpload = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
-            this.stlStart = new System.Windows.Forms.ToolStripButton();
+            this.tlsSupport = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
-            this.tlsCancel = new System.Windows.Forms.ToolStripButton();
+            this.tlsLicense = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
-            this.Help = new System.Windows.Forms.ToolStripButton();
+            this.tlsExit = new System.Windows.Forms.ToolStripButton();
             this.stsStatus = new System.Windows.Forms.StatusStrip();
             this.pbExport = new System.Windows.Forms.ToolStripProgressBar();
             this.statusLabel2 = new System.Windows.Forms.ToolStripStatusLabel();
@@ -2220,7 +2219,7 @@ namespace EvvaVia
             this.listViewAttachments = new System.Windows.Forms.ListView();
             this.panel1 = new System.Windows.Forms.Panel();
             this.tbDate = new System.Windows.Forms.TextBox();
-            this.tbBCC = new System.Windows.Forms.TextBox();
+            this.tbCC = new System.Windows.Forms.TextBox();
             this.tbTO = new System.Windows.Forms.TextBox();
             this.tbSubject = new System.Windows.Forms.TextBox();
             this.tbFrom = new System.Windows.Forms.TextBox();
@@ -2262,7 +2261,7 @@ namespace EvvaVia
             // 
             this.mnuFileEx.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuFile1,
-            new System.Windows.Forms.ToolStripMenuItem("Export", null, this.toolStripButton3_Click),
+            new System.Windows.Forms.ToolStripMenuItem("Export", null, this.mnuExport_Click),
             this.exitToolStripMenuItem});
             this.mnuFileEx.Name = Strings.hefbG21ElZ(30256);
             this.mnuFileEx.Size = new System.Drawing.Size(67, 20);
@@ -2328,13 +2327,13 @@ namespace EvvaVia
             this.tlbrMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tlsImportMSG,
             this.toolStripSeparator1,
-            this.tlsStop,
+            this.tlsUpload,
             this.toolStripSeparator2,
-            this.stlStart,
+            this.tlsSupport,
             this.toolStripSeparator4,
-            this.tlsCancel,
+            this.tlsLicense,
             this.toolStripSeparator3,
-            this.Help});
+            this.tlsExit});
             this.tlbrMain.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.HorizontalStackWithOverflow;
             this.tlbrMain.Location = new System.Drawing.Point(0, 24);
             this.tlbrMain.Name = Strings.hefbG21ElZ(30856);
@@ -2352,71 +2351,71 @@ namespace EvvaVia
             this.tlsImportMSG.Size = new System.Drawing.Size(61, 59);
             this.tlsImportMSG.Text = Strings.hefbG21ElZ(30964);
             this.tlsImportMSG.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.tlsImportMSG.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.tlsImportMSG.Click += new System.EventHandler(this.tlsImportMSG_Click);
             // 
             // toolStripSeparator1
             // 
             this.toolStripSeparator1.Name = Strings.hefbG21ElZ(30990);
             this.toolStripSeparator1.Size = new System.Drawing.Size(6, 62);
             // 
-            // tlsStop
+            // tlsUpload
             // 
-            this.tlsStop.Image = ((System.Drawing.Image)(resources.GetObject(Strings.hefbG21ElZ(31032))));
-            this.tlsStop.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tlsStop.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlsStop.Name = Strings.hefbG21ElZ(31080);
-            this.tlsStop.Size = new System.Drawing.Size(76, 59);
-            this.tlsStop.Text = Strings.hefbG21ElZ(31116);
-            this.tlsStop.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.tlsStop.Click += new System.EventHandler(this.importOffice365ToolStripMenuItem_Click);
+            this.tlsUpload.Image = ((System.Drawing.Image)(resources.GetObject(Strings.hefbG21ElZ(31032))));
+            this.tlsUpload.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.tlsUpload.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.tlsUpload.Name = Strings.hefbG21ElZ(31080);
+            this.tlsUpload.Size = new System.Drawing.Size(76, 59);
+            this.tlsUpload.Text = Strings.hefbG21ElZ(31116);
+            this.tlsUpload.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.tlsUpload.Click += new System.EventHandler(this.importOffice365ToolStripMenuItem_Click);
             // 
             // toolStripSeparator2
             // 
             this.toolStripSeparator2.Name = Strings.hefbG21ElZ(31148);
             this.toolStripSeparator2.Size = new System.Drawing.Size(6, 62);
             // 
-            // stlStart
+            // tlsSupport
             // 
-            this.stlStart.Image = ((System.Drawing.Image)(resources.GetObject(Strings.hefbG21ElZ(31190))));
-            this.stlStart.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.stlStart.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.stlStart.Name = Strings.hefbG21ElZ(31238);
-            this.stlStart.Size = new System.Drawing.Size(77, 59);
-            this.stlStart.Text = Strings.hefbG21ElZ(31274);
-            this.stlStart.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.stlStart.Click += new System.EventHandler(this.SupportToolStripMenuItem_Click);
+            this.tlsSupport.Image = ((System.Drawing.Image)(resources.GetObject(Strings.hefbG21ElZ(31190))));
+            this.tlsSupport.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.tlsSupport.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.tlsSupport.Name = Strings.hefbG21ElZ(31238);
+            this.tlsSupport.Size = new System.Drawing.Size(77, 59);
+            this.tlsSupport.Text = Strings.hefbG21ElZ(31274);
+            this.tlsSupport.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.tlsSupport.Click += new System.EventHandler(this.SupportToolStripMenuItem_Click);
             // 
             // toolStripSeparator4
             // 
             this.toolStripSeparator4.Name = Strings.hefbG21ElZ(31308);
             this.toolStripSeparator4.Size = new System.Drawing.Size(6, 62);
             // 
-            // tlsCancel
+            // tlsLicense
             // 
-            this.tlsCancel.Image = ((System.Drawing.Image)(resources.GetObject(Strings.hefbG21ElZ(31350))));
-            this.tlsCancel.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tlsCancel.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlsCancel.Name = Strings.hefbG21ElZ(31398);
-            this.tlsCancel.Size = new System.Drawing.Size(81, 59);
-            this.tlsCancel.Text = Strings.hefbG21ElZ(31434);
-            this.tlsCancel.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.tlsCancel.Click += new System.EventHandler(this.productDemoToolStripMenuItem_Click);
+            this.tlsLicense.Image = ((System.Drawing.Image)(resources.GetObject(Strings.hefbG21ElZ(31350))));
+            this.tlsLicense.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.tlsLicense.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.tlsLicense.Name = Strings.hefbG21ElZ(31398);
+            this.tlsLicense.Size = new System.Drawing.Size(81, 59);
+            this.tlsLicense.Text = Strings.hefbG21ElZ(31434);
+            this.tlsLicense.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.tlsLicense.Click += new System.EventHandler(this.productDemoToolStripMenuItem_Click);
             // 
             // toolStripSeparator3
             // 
             this.toolStripSeparator3.Name = Strings.hefbG21ElZ(31468);
             this.toolStripSeparator3.Size = new System.Drawing.Size(6, 62);
             // 
-            // Help
+            // tlsExit
             // 
-            this.Help.Image = ((System.Drawing.Image)(resources.GetObject(Strings.hefbG21ElZ(31510))));
-            this.Help.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.Help.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.Help.Name = Strings.hefbG21ElZ(31558);
-            this.Help.Size = new System.Drawing.Size(54, 59);
-            this.Help.Text = Strings.hefbG21ElZ(31594);
-            this.Help.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.Help.Click += new System.EventHandler(this.exitToolStripButton_Click);
+            this.tlsExit.Image = ((System.Drawing.Image)(resources.GetObject(Strings.hefbG21ElZ(31510))));
+            this.tlsExit.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.tlsExit.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.tlsExit.Name = Strings.hefbG21ElZ(31558);
+            this.tlsExit.Size = new System.Drawing.Size(54, 59);
+            this.tlsExit.Text = Strings.hefbG21ElZ(31594);
+            this.tlsExit.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.tlsExit.Click += new System.EventHandler(this.exitToolStripButton_Click);
             // 
             // stsStatus
             // 
@@ -2514,7 +2513,7 @@ namespace EvvaVia
             this.spContainer2.Panel2.Controls.Add(this.tabControl1);
             this.spContainer2.Panel2.Controls.Add(this.panel1);
             this.spContainer2.Panel2.Controls.Add(this.tbDate);
-            this.spContainer2.Panel2.Controls.Add(this.tbBCC);
+            this.spContainer2.Panel2.Controls.Add(this.tbCC);
             this.spContainer2.Panel2.Controls.Add(this.tbTO);
             this.spContainer2.Panel2.Controls.Add(this.tbSubject);
             this.spContainer2.Panel2.Controls.Add(this.tbFrom);
@@ -2716,17 +2715,17 @@ namespace EvvaVia
             this.tbDate.Size = new System.Drawing.Size(130, 13);
             this.tbDate.TabIndex = 14;
             // 
-            // tbBCC
+            // tbCC
             // 
-            this.tbBCC.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.tbCC.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.tbBCC.BackColor = System.Drawing.Color.White;
-            this.tbBCC.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.tbBCC.Enabled = false;
-            this.tbBCC.Location = new System.Drawing.Point(49, 57);
-            this.tbBCC.Name = Strings.hefbG21ElZ(32606);
-            this.tbBCC.Size = new System.Drawing.Size(592, 13);
-            this.tbBCC.TabIndex = 13;
+            this.tbCC.BackColor = System.Drawing.Color.White;
+            this.tbCC.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.tbCC.Enabled = false;
+            this.tbCC.Location = new System.Drawing.Point(49, 57);
+            this.tbCC.Name = Strings.hefbG21ElZ(32606);
+            this.tbCC.Size = new System.Drawing.Size(592, 13);
+            this.tbCC.TabIndex = 13;
             // 
             // tbTO
             // 

@@ -81,7 +81,7 @@ namespace EvvaVia.Tests
                 Assert.Equal("With attachments", Ui.Get<TextBox>(main, "tbSubject").Text);
                 Assert.NotEqual("", Ui.Get<TextBox>(main, "tbDate").Text);
                 Assert.Equal("Bob To<bob@example.com>;", Ui.Get<TextBox>(main, "tbTO").Text);
-                Assert.Equal("Carol Cc<carol@example.com>;", Ui.Get<TextBox>(main, "tbBCC").Text);
+                Assert.Equal("Carol Cc<carol@example.com>;", Ui.Get<TextBox>(main, "tbCC").Text);
                 ListView attachments = Ui.Get<ListView>(main, "listViewAttachments");
                 Assert.Equal(new[] { "data.csv", "notes.txt" }, attachments.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
                 Assert.NotEqual(attachments.Items[0].ImageIndex, attachments.Items[1].ImageIndex);

@@ -20,7 +20,7 @@ namespace EvvaVia.Tests
             Set(main, "pd", new Product { pd_title = "EvvaVia", pd_version = "1.0" });
             try
             {
-                ToolStripButton button = Ui.Get<ToolStripButton>(main, "tlsCancel");
+                ToolStripButton button = Ui.Get<ToolStripButton>(main, "tlsLicense");
                 Ui.Post(() => button.PerformClick());
                 LicenseDialog dlg = Ui.OpenForm<LicenseDialog>();
                 Ui.Do(() =>

@@ -24,7 +24,7 @@ namespace EvvaVia.Tests
 
         private static ExportOffice365 OpenDialog()
         {
-            Ui.Post(() => Ui.Get<ToolStripButton>(Ui.Main, "tlsStop").PerformClick());
+            Ui.Post(() => Ui.Get<ToolStripButton>(Ui.Main, "tlsUpload").PerformClick());
             return Ui.OpenForm<ExportOffice365>();
         }
 
