@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using Aspose.Email.Storage.Pst;
 using MimeKit;
 using Welbelix;
 using Xunit;
@@ -190,17 +191,29 @@ namespace EvvaVia.Tests
             ExportMSGOptions dialog = Start(output, "PST -> MSG");
             Assert.StartsWith("Trial version", Ui.AnswerMessageBox());
 
-            // Close once the first folder of 30 has begun: the store is written at once, with the
-            // messages exported so far (a message may be on its way as the dialog closes), and no
+            // Close once the first folder of 30 has begun. The program's thread is held a moment
+            // first, so the export waits at its next progress report and the store holds what is
+            // exported so far: the file written at once on closing holds just that, and no
             // completion follows.
             FastObjectListView log = Ui.Get<FastObjectListView>(dialog, "listLog");
-            Ui.DoOnceTrue(() => log.GetItemCount() >= 2, () => dialog.Close());
+            int exported = 0;
+            Ui.DoOnceTrue(() => log.GetItemCount() >= 2, () =>
+            {
+                Thread.Sleep(500);
+                exported = Messages(Ui.Get<PersonalStorage>(dialog, "pst").RootFolder);
+                dialog.Close();
+            });
             using (ZipArchive zip = Ui.WaitFor(() => OpenZip(Path.Combine(output, Path.GetFileName(root) + ".pst")), 10))
             {
-                Assert.True(zip.Entries.Count(e => e.FullName.EndsWith(".msg")) < 60);
+                Assert.Equal(exported, zip.Entries.Count(e => e.FullName.EndsWith(".msg")));
             }
             Thread.Sleep(1000);
             Assert.Null(Ui.Call(Ui.ShownMessageBox));
+        }
+
+        private static int Messages(FolderInfo folder)
+        {
+            return folder.GetContents().Count + folder.EnumerateFolders().Sum(Messages);
         }
 
         private static ZipArchive OpenZip(string path)
