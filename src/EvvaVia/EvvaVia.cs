@@ -682,7 +682,7 @@ namespace EvvaVia
             {
                 pbExport.Visible = false;
             }
-            MessageBox.Show(Strings.hefbG21ElZ(23842), pd.pd_title);
+            treeView1.Invoke((MethodInvoker)delegate { MessageBox.Show(Strings.hefbG21ElZ(23842), pd.pd_title); });
         }
 
         private void loadFile(string path)
