@@ -1816,7 +1816,7 @@ namespace EvvaVia
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(ex.Message);
+                        Invoke((MethodInvoker)delegate { MessageBox.Show(ex.Message); });
                         retVal = false;
                     }
                 }
@@ -1838,14 +1838,14 @@ namespace EvvaVia
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(ex.Message);
+                        Invoke((MethodInvoker)delegate { MessageBox.Show(ex.Message); });
                         retVal = false;
                     }
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message);
+                Invoke((MethodInvoker)delegate { MessageBox.Show(ex.Message); });
                 retVal = false;
             }
             return retVal;
